@@ -1,0 +1,114 @@
+using Avalonia;
+using Avalonia.Media.Imaging;
+using ReactiveUI.Fody.Helpers;
+using ReactiveUI;
+using System;
+using System.Reactive;
+using Avalonia.Platform;
+using System.Diagnostics;
+
+namespace SYRAVEX.Avalonia.ViewModels
+{
+    public class AboutViewModel : ViewModelBase
+    {
+        public AboutViewModel(string applicationName, string applicationVersion, string licenseTextAsMarkdown, string copyrightText)
+        {
+            ApplicationName = applicationName;
+            ApplicationVersion = applicationVersion;
+            LicenseTextAsMarkdown = licenseTextAsMarkdown;
+            CopyrightText = copyrightText;
+            CompanyAddress = "Sample Devices Ltd\n" +
+                             "Main Street 1\n" +
+                             "12345 Exampletown";
+            CompanyUrl = "https://www.company.example";
+            InfoPhone = "+00 (0)000 0000 0001";
+            InfoEmail = "sales@company.example";
+            SupportPhone = "+00 (0)000 0000-0002";
+            SupportEmail = "support@company.example";
+            VisitLink = ReactiveCommand.Create<string, Unit>(parameter =>
+            {
+                // A null parameter does nothing and still completes the command with Unit.
+                if (parameter != null)
+                {
+                    if (parameter.Trim().StartsWith("http", StringComparison.CurrentCultureIgnoreCase))
+                    {
+                        // UseShellExecute lets the operating system pick the default browser or
+                        // mail client; without it Process.Start would try to run the URL as an
+                        // executable.
+                        Process.Start(new ProcessStartInfo(parameter)
+                        {
+                            UseShellExecute = true
+                        });
+                    }
+                    else
+                    {
+                        Process.Start(new ProcessStartInfo($"mailto:{parameter}")
+                        {
+                            UseShellExecute = true
+                        });
+                    }
+                }
+
+                return Unit.Default;
+            });
+            // The locator can return no asset loader, for example when no Avalonia application is
+            // running; CompanyLogo then stays null and the view has to cope with a missing logo.
+            var loader = AvaloniaLocator.Current.GetService<IAssetLoader>();
+            if (loader != null)
+            {
+                var companyLogoStream = loader.Open(new Uri("avares://FL3X.Avalonia/assets/starLogo.png"));
+                // The logo is decoded to a height of 55 pixels, with the width scaled to keep its
+                // proportions.
+                CompanyLogo = Bitmap.DecodeToHeight(companyLogoStream, 55);
+            }
+
+            CloseButtonVisible = true;
+        }
+
+        public ReactiveUI.ReactiveCommand<string, Unit> VisitLink { get; }
+
+        [Reactive]
+        public ReactiveCommand<Unit, Unit>? Close { get; set; }
+
+        [Reactive]
+        public string? SupportEmail { get; set; }
+
+        [Reactive]
+        public string? SupportPhone { get; set; }
+
+        /// <summary>
+        /// Unlike the other texts this property has no [Reactive], so assigning it later raises no
+        /// change notification.
+        /// </summary>
+        public string? InfoEmail { get; set; }
+
+        [Reactive]
+        public string? InfoPhone { get; set; }
+
+        [Reactive]
+        public string? CompanyUrl { get; set; }
+
+        [Reactive]
+        public string? ApplicationName { get; set; }
+
+        [Reactive]
+        public string? ApplicationVersion { get; set; }
+
+        [Reactive]
+        public string? LicenseTextAsMarkdown { get; set; }
+
+        [Reactive]
+        public string? CopyrightText { get; set; }
+
+        [Reactive]
+        public string? CompanyAddress { get; set; }
+
+        [Reactive]
+        public Bitmap? CompanyLogo { get; set; }
+
+        [Reactive]
+        public Bitmap? ApplicationIcon { get; set; }
+
+        public bool CloseButtonVisible { get; set; }
+    }
+}

@@ -1,0 +1,49 @@
+using System;
+using System.Globalization;
+using Avalonia.Data;
+using Avalonia.Data.Converters;
+
+namespace GarveRen.Avalonia
+{
+    public class YearOptionsConverter : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            // -1 means lifetime; 0 and 1 get fixed text; larger values read as "+3 years" for 3.
+            if (value != null && value is int date)
+            {
+                if (date == -1)
+                {
+                    return "Lifetime";
+                }
+                if (date == 0)
+                {
+                    return "+0 year";
+                }
+                else if (date == 1)
+                {
+                    return "+1 year";
+                }
+                else if (date > 0)
+                {
+                    return $"+{date} years";
+                }
+                else
+                {
+                    // Negative values other than -1 show as blank.
+                    return string.Empty;
+                }
+            }
+            else
+            {
+                // Non-int values, including null, pass through unchanged.
+                return value;
+            }
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            throw new NotSupportedException();
+        }
+    }
+}
