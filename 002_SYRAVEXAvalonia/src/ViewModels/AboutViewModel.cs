@@ -1,6 +1,6 @@
 using Avalonia;
 using Avalonia.Media.Imaging;
-using ReactiveUI.Fody.Helpers;
+using ReactiveUI.SourceGenerators;
 using ReactiveUI;
 using System;
 using System.Reactive;
@@ -9,7 +9,7 @@ using System.Diagnostics;
 
 namespace SYRAVEX.Avalonia.ViewModels
 {
-    public class AboutViewModel : ViewModelBase
+    public partial class AboutViewModel : ViewModelBase
     {
         public AboutViewModel(string applicationName, string applicationVersion, string licenseTextAsMarkdown, string copyrightText)
         {
@@ -51,12 +51,12 @@ namespace SYRAVEX.Avalonia.ViewModels
 
                 return Unit.Default;
             });
-            // The locator can return no asset loader, for example when no Avalonia application is
-            // running; CompanyLogo then stays null and the view has to cope with a missing logo.
-            var loader = AvaloniaLocator.Current.GetService<IAssetLoader>();
-            if (loader != null)
+            // Without the logo asset CompanyLogo stays null and the view has to cope with a missing
+            // logo.
+            var companyLogoUri = new Uri("avares://SYRAVEX.Avalonia/assets/starLogo.png");
+            if (AssetLoader.Exists(companyLogoUri))
             {
-                var companyLogoStream = loader.Open(new Uri("avares://FL3X.Avalonia/assets/starLogo.png"));
+                var companyLogoStream = AssetLoader.Open(companyLogoUri);
                 // The logo is decoded to a height of 55 pixels, with the width scaled to keep its
                 // proportions.
                 CompanyLogo = Bitmap.DecodeToHeight(companyLogoStream, 55);
@@ -68,13 +68,13 @@ namespace SYRAVEX.Avalonia.ViewModels
         public ReactiveUI.ReactiveCommand<string, Unit> VisitLink { get; }
 
         [Reactive]
-        public ReactiveCommand<Unit, Unit>? Close { get; set; }
+        public partial ReactiveCommand<Unit, Unit>? Close { get; set; }
 
         [Reactive]
-        public string? SupportEmail { get; set; }
+        public partial string? SupportEmail { get; set; }
 
         [Reactive]
-        public string? SupportPhone { get; set; }
+        public partial string? SupportPhone { get; set; }
 
         /// <summary>
         /// Unlike the other texts this property has no [Reactive], so assigning it later raises no
@@ -83,31 +83,31 @@ namespace SYRAVEX.Avalonia.ViewModels
         public string? InfoEmail { get; set; }
 
         [Reactive]
-        public string? InfoPhone { get; set; }
+        public partial string? InfoPhone { get; set; }
 
         [Reactive]
-        public string? CompanyUrl { get; set; }
+        public partial string? CompanyUrl { get; set; }
 
         [Reactive]
-        public string? ApplicationName { get; set; }
+        public partial string? ApplicationName { get; set; }
 
         [Reactive]
-        public string? ApplicationVersion { get; set; }
+        public partial string? ApplicationVersion { get; set; }
 
         [Reactive]
-        public string? LicenseTextAsMarkdown { get; set; }
+        public partial string? LicenseTextAsMarkdown { get; set; }
 
         [Reactive]
-        public string? CopyrightText { get; set; }
+        public partial string? CopyrightText { get; set; }
 
         [Reactive]
-        public string? CompanyAddress { get; set; }
+        public partial string? CompanyAddress { get; set; }
 
         [Reactive]
-        public Bitmap? CompanyLogo { get; set; }
+        public partial Bitmap? CompanyLogo { get; set; }
 
         [Reactive]
-        public Bitmap? ApplicationIcon { get; set; }
+        public partial Bitmap? ApplicationIcon { get; set; }
 
         public bool CloseButtonVisible { get; set; }
     }

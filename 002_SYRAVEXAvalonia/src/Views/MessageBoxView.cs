@@ -21,15 +21,17 @@ using Avalonia.VisualTree;
 using Avalonia.Styling;
 using Avalonia.Controls.Shapes;
 using Avalonia.Media;
+using System;
+using SYRAVEX.Avalonia.ViewModels;
 
 namespace SYRAVEX.Avalonia.Views
 {
     /// <summary>
-    /// Code-behind only loads the markup; the title, icon, message and button visibility come from
-    /// the DataContext through bindings, and each button closes the enclosing DialogHost with its
-    /// caption as result.
+    /// The title, icon, message and button visibility come from the DataContext through bindings,
+    /// and each button closes the enclosing DialogHost with its caption as result. Code-behind puts
+    /// the text of CopyToClipboard (Ctrl+C) on the clipboard.
     /// </summary>
-    public class MessageBoxView : UserControl
+    public partial class MessageBoxView : UserControl
     {
         public MessageBoxView()
         {
@@ -38,6 +40,15 @@ namespace SYRAVEX.Avalonia.Views
         private void InitializeComponent()
         {
             AvaloniaXamlLoader.Load(this);
+        }
+
+        protected override void OnDataContextChanged(EventArgs e)
+        {
+            base.OnDataContextChanged(e);
+            if (DataContext is MessageBoxViewModel viewModel)
+            {
+                viewModel.CopyToClipboard.Subscribe(text => TopLevel.GetTopLevel(this)?.Clipboard?.SetTextAsync(text));
+            }
         }
     }
 }

@@ -1,0 +1,13 @@
+namespace SYRAVEX.Avalonia
+{
+    /// <summary>
+    /// Info is another name for Information.
+    /// </summary>
+    public enum MessageBoxIcon
+    {
+        None,
+        Information,
+        Info = Information,
+        Warning
+    }
+}
