@@ -8,7 +8,7 @@ namespace GarveRen.Core
     /// Reads and writes the property selected by a lambda such as x =&gt; x.Os. Selectors that are
     /// not a plain property access are ignored.
     /// </summary>
-    public class ExpressionHelper
+    public static class ExpressionHelper
     {
         public static void SetPropertyValue<T, TValue>(T target, Expression<Func<T, TValue>> memberLamda, TValue value)
         {
@@ -22,7 +22,7 @@ namespace GarveRen.Core
             }
         }
 
-        public static TValue GetPropertyValue<T, TValue>(T target,Expression<Func<T, TValue>> memberLamda)
+        public static TValue GetPropertyValue<T, TValue>(this T target, Expression<Func<T, TValue>> memberLamda)
         {
             if (memberLamda.Body is MemberExpression memberSelectorExpression)
             {

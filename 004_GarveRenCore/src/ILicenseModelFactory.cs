@@ -1,5 +1,5 @@
 #nullable enable
-using FL3XDevice.Infos;
+using SYRAVEXDevice.Infos;
 using GarveRen.Core.LicenseFile;
 using System.Collections.Generic;
 

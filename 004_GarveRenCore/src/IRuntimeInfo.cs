@@ -1,4 +1,4 @@
-using FL3XDevice.Infos;
+using SYRAVEXDevice.Infos;
 using System.Collections.Generic;
 
 namespace GarveRen.Core

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
-using FL3XDevice.Infos;
+using SYRAVEXDevice.Infos;
 using GarveRen.Core.LicenseFile;
 using System.Linq.Expressions;
 
