@@ -5,6 +5,9 @@ namespace Sytavio.Hardware.FlexCard
     /// <summary>
     /// Provides management of an ethernet communication controller.
     /// </summary>
+    /// <remarks>
+    /// MonitoringStart and MonitoringStop work per Cc, as in the FlexRay and CAN interfaces.
+    /// </remarks>
     #pragma warning disable 1591
     public interface IEthernet
     {
@@ -42,6 +45,8 @@ namespace Sytavio.Hardware.FlexCard
         /// <param name="reset">Indicates if the filter needs to be reset or not.</param>
         /// <returns>Last error occured. 0 if success(<see cref="Errors.FlexCardError"/>).</returns>
         /// <remarks>
+        /// reset is passed together with the filter, so a call can replace the earlier filters
+        /// rather than add to them.
         /// To disable the filter set the filter configuration on the base of an <see cref="EthernetFilterConfiguration"/> object but set all values of the object to "null".
         /// </remarks>
         uint SetFilterConfiguration(Cc cc, bool combinedFilter, EthernetFilterConfiguration filterConfiguration, bool reset);
