@@ -6,6 +6,7 @@ using CytaRen.Core;
 using CytaRen.ViewModels;
 using CytaRen.Views;
 using Material.Styles.Themes;
+using SYRAVEX.Avalonia;
 using Splat;
 
 namespace CytaRen;
@@ -24,6 +25,8 @@ public partial class App : Application
 			desktop.Startup += (sender, args) =>
 			{
 				SplatRegistrations.Register<IDeviceManager, DeviceManager>();
+				SplatRegistrations.SetupIOC();
+				SplatRegistrations.RegisterConstant<IDialogServiceFactory>(new DialogServiceFactory());
 
 				desktop.MainWindow = new MainWindow
 				{
@@ -32,7 +35,7 @@ public partial class App : Application
 
 				Application.Current.LocateMaterialTheme<MaterialTheme>();
 				// If the key is missing, bg stays null and both brushes are null.
-				Application.Current.Resources.TryGetResource("MaterialDesignCardBackground", out object bg);
+				Application.Current.Resources.TryGetResource("MaterialDesignCardBackground", null, out object bg);
 				// The manager is attached to MainWindow, so it can only be made after the window.
 				// It is registered only afterwards, so the view model constructor cannot resolve
 				// it.

@@ -5,14 +5,14 @@ using Avalonia.Controls.Templates;
 using Avalonia.Metadata;
 using CytaRen.Core;
 
-namespace CytaRen;
+namespace CytaRen.Views;
 
-internal class FirmwareSlotTemplateSelector : IDataTemplate, ITemplate<object, IControl>
+internal class FirmwareSlotTemplateSelector : IDataTemplate
 {
 	[Content]
 	public Dictionary<string, IDataTemplate> AvailableTemplates { get; } = new Dictionary<string, IDataTemplate>();
 
-	public IControl Build(object param)
+	public Control? Build(object? param)
 	{
 		if (param is not FlexCardFirmwareSlot nav)
 		{

@@ -43,10 +43,7 @@ namespace CytaRen
 
     // Avalonia configuration, don't remove; also used by visual designer.
     public static AppBuilder BuildAvaloniaApp() => AppBuilder.Configure<App>()
-      .With(new AngleOptions
-      {
-        AllowedPlatformApis = new[] { AnglePlatformApi.OpenGL, AnglePlatformApi.OpenGLES }
-      }).With(new SkiaOptions
+      .With(new SkiaOptions
       {
         MaxGpuResourceSizeBytes = 8096000
       })

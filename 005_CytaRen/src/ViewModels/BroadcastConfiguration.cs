@@ -1,16 +1,16 @@
 using System.Net;
 using SYRAVEX.Avalonia.ViewModels;
-using ReactiveUI.Fody.Helpers;
+using ReactiveUI.SourceGenerators;
 
 
 namespace CytaRen.ViewModels
 {
-  public class BroadcastConfiguration : ViewModelBase
+  public partial class BroadcastConfiguration : ViewModelBase
   {
     /// <summary>
     /// Only Broadcast is reactive; the other properties are fixed at construction.
     /// </summary>
-    [Reactive] public IPAddress Broadcast { get; set; }
+    [Reactive] public partial IPAddress Broadcast { get; set; }
 
 
     public BroadcastConfiguration(IPAddress hostIp) : this("User specified", string.Empty, hostIp, hostIp) { }

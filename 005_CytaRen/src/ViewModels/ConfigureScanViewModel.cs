@@ -7,17 +7,17 @@ using System.Reactive;
 using System.Reactive.Linq;
 using System.Text.RegularExpressions;
 using ReactiveUI;
-using ReactiveUI.Fody.Helpers;
+using ReactiveUI.SourceGenerators;
 using ReactiveUI.Validation.Extensions;
 using ReactiveUI.Validation.Helpers;
 
 
 namespace CytaRen.ViewModels
 {
-  public class ConfigureScanViewModel : ReactiveValidationObject, IClosing
+  public partial class ConfigureScanViewModel : ReactiveValidationObject, IClosing
   {
-    [Reactive] public BroadcastConfiguration?  SelectedItem     { get; set; }
-    [Reactive] public string?                  InputIpAddress   { get; set; }
+    [Reactive] public partial BroadcastConfiguration?  SelectedItem     { get; set; }
+    [Reactive] public partial string?                  InputIpAddress   { get; set; }
 
   
     

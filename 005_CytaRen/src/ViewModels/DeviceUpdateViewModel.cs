@@ -11,8 +11,8 @@ using System.Reactive.Threading.Tasks;
 using System.Threading.Tasks;
 using Avalonia.Controls;
 using Avalonia.Controls.Notifications;
+using Notification = Avalonia.Controls.Notifications.Notification;
 using Avalonia.Media.Imaging;
-using Avalonia.Visuals.Media.Imaging;
 using SYRAVEX.Avalonia;
 using SYRAVEX.Avalonia.ViewModels;
 using GarveRen.Core;
@@ -20,7 +20,7 @@ using GarveRen.Core.LicenseFile;
 using SYRAVEXDevice.Infos;
 using CytaRen.Core;
 using ReactiveUI;
-using ReactiveUI.Fody.Helpers;
+using ReactiveUI.SourceGenerators;
 using Splat;
 using GarveRen.Avalonia;
 
@@ -30,7 +30,7 @@ namespace CytaRen.ViewModels;
 /// Screen for one unit. It shows the license the unit holds, accepts a replacement for the same
 /// serial number, writes it and restarts the unit.
 /// </summary>
-public class DeviceUpdateViewModel : ViewModelFileLoadingSupport, IClosing, IActivatableViewModel
+public partial class DeviceUpdateViewModel : ViewModelFileLoadingSupport, IClosing, IActivatableViewModel
 {
   private readonly IDeviceManager deviceManager;
   private readonly IReaderWriter readerWriter;
@@ -161,13 +161,13 @@ public class DeviceUpdateViewModel : ViewModelFileLoadingSupport, IClosing, IAct
 
   public ViewModelBase? FirmwareUpdateViewModel { get; }
 
-  [Reactive] public ILicenseModel? CurrentLicense { get; set; }
+  [Reactive] public partial ILicenseModel? CurrentLicense { get; set; }
 
-  [Reactive] public ILicenseModel? NewLicenseModel { get; set; }
+  [Reactive] public partial ILicenseModel? NewLicenseModel { get; set; }
 
-  [Reactive] public bool BlockInput { get; set; }
+  [Reactive] public partial bool BlockInput { get; set; }
 
-  [Reactive] public string? ProgressStatus { get; set; }
+  [Reactive] public partial string? ProgressStatus { get; set; }
 
   public Bitmap Picture { get; }
 

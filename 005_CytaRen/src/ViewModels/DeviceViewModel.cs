@@ -1,5 +1,4 @@
 using Avalonia.Media.Imaging;
-using Avalonia.Visuals.Media.Imaging;
 using SYRAVEX.Avalonia.ViewModels;
 using CytaRen.Core;
 using SYRAVEXDevice.Infos;

@@ -11,7 +11,6 @@ using SYRAVEX.Avalonia.ViewModels;
 using GarveRen.Core.LicenseFile;
 using CytaRen.Core;
 using ReactiveUI;
-using ReactiveUI.Fody.Helpers;
 using Splat;
 
 namespace CytaRen.ViewModels;
@@ -42,14 +41,14 @@ public class DevicesViewModel : ViewModelBase, IClosing
         UpdateDeviceManagerBroadcastAddresses();
         
         ScanForHardware = ReactiveCommand.CreateFromTask(ScanForDevices);
-        ScanForHardware
-            .ToPropertyEx(this,
-                x => x.Devices,
+        ipHelper = ScanForHardware
+            .ToProperty(this,
+                nameof(Devices),
                 scheduler: scheduler);
-        ScanForHardware
+        isScanningHelper = ScanForHardware
             .IsExecuting
-            .ToPropertyEx(this,
-                x => x.IsScanning);
+            .ToProperty(this,
+                nameof(IsScanning));
         
         // The first scan starts as soon as the view model is built.
         ScanForHardware.Execute().Subscribe();
@@ -100,7 +99,6 @@ public class DevicesViewModel : ViewModelBase, IClosing
             .InvokeCommand(SelectDevice);
     }
 
-    [Reactive]
     public IClosing? Content
     {
         get => content;
@@ -113,17 +111,14 @@ public class DevicesViewModel : ViewModelBase, IClosing
 
     public ReactiveCommand<Unit, Unit> ConfigureScan { get; }
 
-    [ObservableAsProperty]
     public List<DeviceViewModel>? Devices => ipHelper?.Value;
 
-    [Reactive]
     public DeviceViewModel? SelectedDevice
     {
         get => selectedDevice;
         set => this.RaiseAndSetIfChanged(ref selectedDevice, value);
     }
 
-    [ObservableAsProperty]
     public bool IsScanning => isScanningHelper?.Value ?? false;
 
     private async Task<List<DeviceViewModel>> ScanForDevices()

@@ -9,10 +9,11 @@ using System.Threading.Tasks;
 using Avalonia;
 using Avalonia.Controls;
 using Avalonia.Controls.Notifications;
+using Notification = Avalonia.Controls.Notifications.Notification;
 using SYRAVEX.Avalonia;
 using CytaRen.Core;
 using ReactiveUI;
-using ReactiveUI.Fody.Helpers;
+using ReactiveUI.SourceGenerators;
 
 namespace CytaRen.ViewModels;
 
@@ -20,7 +21,7 @@ namespace CytaRen.ViewModels;
 /// Loads firmware packages, lets the user write an image to one card slot and activate a written
 /// slot; every step ends with a message box or notification.
 /// </summary>
-public class FlexCardFirmwareUpdateViewModel : ViewModelFileLoadingSupport
+public partial class FlexCardFirmwareUpdateViewModel : ViewModelFileLoadingSupport
 {
     private readonly IDeviceInfo deviceInfo;
     private readonly IDeviceManager deviceManager;
@@ -33,18 +34,20 @@ public class FlexCardFirmwareUpdateViewModel : ViewModelFileLoadingSupport
     private readonly uint minFwfSlotValue = 0;
     private readonly uint maxFwfSlotValue;
 
-    [Reactive] public IEnumerable<FwfImageInfo> FwfImageInfos { get; set; }
+    [Reactive] public partial IEnumerable<FwfImageInfo> FwfImageInfos { get; set; }
 
-    [Reactive] public FwfImageInfo SelectedFwfFirmware { get; set; }
+    [Reactive] public partial FwfImageInfo SelectedFwfFirmware { get; set; }
 
-    [Reactive] public uint SelectedSlot { get; set; }
+    [Reactive] public partial uint SelectedSlot { get; set; }
 
-    [Reactive] public FlexCardFirmwareSlot SelectedFirmwareSlot { get; set; }
+    [Reactive] public partial FlexCardFirmwareSlot SelectedFirmwareSlot { get; set; }
 
-    [Reactive] public IFlexCardAdditionalDeviceInfo CurrentAdditionalDeviceInfo { get; set; }
+    [Reactive] public partial IFlexCardAdditionalDeviceInfo CurrentAdditionalDeviceInfo { get; set; }
 
-    [ObservableAsProperty] public uint MinimumSlot { get; }
-    [ObservableAsProperty] public uint MaximumSlot { get; }
+    private readonly ObservableAsPropertyHelper<uint> minimumSlotHelper;
+    private readonly ObservableAsPropertyHelper<uint> maximumSlotHelper;
+    public uint MinimumSlot => minimumSlotHelper?.Value ?? 0;
+    public uint MaximumSlot => maximumSlotHelper?.Value ?? 0;
 
     public FlexCardFirmwareUpdateViewModel(IDeviceInfo deviceInfo, IDeviceManager deviceManager,
         Action<bool> blockInput, IDialogService dialgoService, INotificationManager notificationManager)
@@ -63,10 +66,10 @@ public class FlexCardFirmwareUpdateViewModel : ViewModelFileLoadingSupport
             .Where(x => x.Active)
             .Subscribe(x => SelectedFirmwareSlot = x);
 
-        activeFirmwareSlotInfo.Select(x => x.FirmwareSlots.Min(b => b.SlotId))
-            .ToPropertyEx(this, x => x.MinimumSlot);
-        activeFirmwareSlotInfo.Select(x => x.FirmwareSlots.Max(b => b.SlotId))
-            .ToPropertyEx(this, x => x.MaximumSlot);
+        minimumSlotHelper = activeFirmwareSlotInfo.Select(x => x.FirmwareSlots.Min(b => b.SlotId))
+            .ToProperty(this, nameof(MinimumSlot));
+        maximumSlotHelper = activeFirmwareSlotInfo.Select(x => x.FirmwareSlots.Max(b => b.SlotId))
+            .ToProperty(this, nameof(MaximumSlot));
 
         // Each new MinimumSlot value moves the selection to the lowest slot; the active-slot
         // subscription below can move it again.

@@ -1,8 +1,9 @@
 using Avalonia.Controls.Notifications;
+using Notification = Avalonia.Controls.Notifications.Notification;
 using SYRAVEX.Avalonia;
 using CytaRen.Core;
 using ReactiveUI;
-using ReactiveUI.Fody.Helpers;
+using ReactiveUI.SourceGenerators;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -11,11 +12,11 @@ using System.Threading.Tasks;
 
 namespace CytaRen.ViewModels
 {
-    public class FlexDeviceFirmwareUpdateViewModel : ViewModelFileLoadingSupport
+    public partial class FlexDeviceFirmwareUpdateViewModel : ViewModelFileLoadingSupport
     {
         private readonly INotificationManager notificationManager;
-        [Reactive] public String Location { get; set; }
-        [Reactive] public String Filename { get; set; }
+        [Reactive] public partial String Location { get; set; }
+        [Reactive] public partial String Filename { get; set; }
         public ReactiveCommand<Unit, Boolean> WriteFirmwareToHardware { get; set; }
 
         public FlexDeviceFirmwareUpdateViewModel(IDeviceInfo deviceInfo, IDeviceManager deviceManager, Action<Boolean> blockInput, IDialogService dialgoService, INotificationManager notificationManager)

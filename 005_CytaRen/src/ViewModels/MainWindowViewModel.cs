@@ -4,16 +4,17 @@ using Avalonia.Platform;
 using SYRAVEX.Avalonia.ViewModels;
 using CytaRen.Core;
 using ReactiveUI;
-using ReactiveUI.Fody.Helpers;
+using ReactiveUI.SourceGenerators;
 using System;
 using System.IO;
 using System.Linq;
 using System.Reactive;
+using System.Reactive.Linq;
 using System.Reflection;
 
 namespace CytaRen.ViewModels
 {
-    public class MainWindowViewModel : SYRAVEX.Avalonia.ViewModels.ViewModelBase, IClosing
+    public partial class MainWindowViewModel : SYRAVEX.Avalonia.ViewModels.ViewModelBase, IClosing
     {
         public Interaction<AboutViewModel, Unit?> ShowAboutDialog { get; }
         public ReactiveCommand<Unit, Unit> About { get; }
@@ -23,9 +24,9 @@ namespace CytaRen.ViewModels
         /// </summary>
         public Boolean CanClose => DevicesViewModel.CanClose;
 
-        [Reactive] public Double CaptionsButtonsHeight { get; set; }
-        [Reactive] public Double CaptionsButtonsWidth { get; set; }
-        [Reactive] public Thickness CaptionButtonMargin { get; set; }
+        [Reactive] public partial Double CaptionsButtonsHeight { get; set; }
+        [Reactive] public partial Double CaptionsButtonsWidth { get; set; }
+        [Reactive] public partial Thickness CaptionButtonMargin { get; set; }
 
         public MainWindowViewModel(IDeviceManager deviceManager)
         {
@@ -39,9 +40,8 @@ namespace CytaRen.ViewModels
             About = ReactiveCommand.CreateFromTask(async () =>
             {
                 // The icon and license are read again on each invocation.
-                IAssetLoader assets = AvaloniaLocator.Current.GetService<IAssetLoader>();
-                Bitmap icon = new Bitmap(assets.Open(new Uri("avares://CytaRen/Assets/CytaRen.ico")));
-                String license = await new StreamReader(assets.Open(new Uri("avares://CytaRen/Assets/license.md"))).ReadToEndAsync();
+                Bitmap icon = new Bitmap(AssetLoader.Open(new Uri("avares://CytaRen/Assets/CytaRen.ico")));
+                String license = await new StreamReader(AssetLoader.Open(new Uri("avares://CytaRen/Assets/license.md"))).ReadToEndAsync();
                 var model = new AboutViewModel("FL3X Update", typeof(MainWindowViewModel).Assembly.GetName().Version.ToString(), license, "© Copyright 2023 Example Devices GmbH. All Rights Reserved.");
                 model.ApplicationIcon = icon;
                 // Completes only when the handler registered by the view finishes.

@@ -9,7 +9,7 @@ namespace CytaRen.Views {
     using Avalonia.Data;
     using CytaRen.ViewModels;
 
-    public class FlexCardFirmwareUpdateView : SYRAVEX.Avalonia.ViewFileLoadingSupport<FlexCardFirmwareUpdateViewModel> {
+    public class FlexCardFirmwareUpdateView : ViewFileLoadingSupport<FlexCardFirmwareUpdateViewModel> {
         public FlexCardFirmwareUpdateView() {
             this.InitializeComponent();
         }

@@ -37,7 +37,7 @@ namespace CytaRen.Views
                 e.DragEffects = DragDropEffects.None;
         }
 
-        private async Task ShowSaveFileDialog(InteractionContext<string, string> interaction)
+        private async Task ShowSaveFileDialog(IInteractionContext<string, string?> interaction)
         {
             var dialog = new SaveFileDialog();
             dialog.Filters.Add(new FileDialogFilter()

@@ -57,7 +57,7 @@ public class ViewFileLoadingSupport<TViewModel> : ReactiveUserControl<TViewModel
         }
     }
 
-    private async Task ShowOpenFileDialog(InteractionContext<Unit, string?> interaction)
+    private async Task ShowOpenFileDialog(IInteractionContext<Unit, string?> interaction)
     {
         var dialog = new OpenFileDialog()
         {
@@ -81,7 +81,7 @@ public class ViewFileLoadingSupport<TViewModel> : ReactiveUserControl<TViewModel
     /// Starts from the parent, so a Window passed in is not returned itself; yields null if no
     /// ancestor is a Window.
     /// </summary>
-    protected Window? FindMainWindow(IControl? control)
+    protected Window? FindMainWindow(Control? control)
     {
         if (control == null)
             return null;
@@ -89,6 +89,6 @@ public class ViewFileLoadingSupport<TViewModel> : ReactiveUserControl<TViewModel
         if (control.Parent is Window window)
             return window;
 
-        return FindMainWindow(control.Parent);
+        return FindMainWindow(control.Parent as Control);
     }
 }
