@@ -1,13 +1,19 @@
 // Stand-in for DialogHost.Avalonia's DialogHost control (the package is served only for Avalonia 12).
 // Only what the project uses: Identifier, CloseDialogCommand and the static Show. The dialog is shown
 // as an overlay inside the host's own template (Styles.xaml), so views inside it find the host as a
-// visual ancestor.
+// visual ancestor, and its first focusable element takes the focus.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using Avalonia;
 using Avalonia.Controls;
+using Avalonia.Controls.Presenters;
+using Avalonia.Controls.Primitives;
+using Avalonia.Input;
+using Avalonia.Threading;
+using Avalonia.VisualTree;
 
 namespace DialogHost
 {
@@ -25,6 +31,7 @@ namespace DialogHost
             AvaloniaProperty.Register<DialogHost, object>(nameof(DialogContent));
 
         private TaskCompletionSource<object> openDialog;
+        private ContentPresenter dialogContentPresenter;
 
         public DialogHost()
         {
@@ -68,7 +75,14 @@ namespace DialogHost
             host.openDialog = new TaskCompletionSource<object>();
             host.DialogContent = content;
             host.IsOpen = true;
+            Dispatcher.UIThread.Post(host.FocusDialog, DispatcherPriority.Loaded);
             return host.openDialog.Task;
+        }
+
+        protected override void OnApplyTemplate(TemplateAppliedEventArgs e)
+        {
+            base.OnApplyTemplate(e);
+            dialogContentPresenter = e.NameScope.Find<ContentPresenter>("PART_DialogContentPresenter");
         }
 
         protected override void OnAttachedToVisualTree(VisualTreeAttachmentEventArgs e)
@@ -87,6 +101,12 @@ namespace DialogHost
             {
                 LoadedInstances.Remove(Identifier);
             }
+        }
+
+        private void FocusDialog()
+        {
+            dialogContentPresenter?.GetVisualDescendants().OfType<InputElement>()
+                .FirstOrDefault(x => x.Focusable && x.IsEffectivelyVisible && x.IsEffectivelyEnabled)?.Focus();
         }
 
         private void Close(object result)

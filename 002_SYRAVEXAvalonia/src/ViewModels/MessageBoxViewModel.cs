@@ -15,8 +15,8 @@ namespace SYRAVEX.Avalonia.ViewModels
             Title = title;
             Message = message;
             HasIcon = icon != MessageBoxIcon.None;
-            // The icon art is missing, so every icon is a blank placeholder.
-            Icon = new PathGeometry();
+            // The icon art is missing, so every icon is a blank placeholder: no geometry.
+            Icon = null;
             OkButton = buttons.HasFlag(MessageBoxButtons.Ok);
             YesButton = buttons.HasFlag(MessageBoxButtons.Yes);
             NoButton = buttons.HasFlag(MessageBoxButtons.No);
@@ -27,7 +27,7 @@ namespace SYRAVEX.Avalonia.ViewModels
 
         public string Title { get; }
         public string Message { get; }
-        public Geometry Icon { get; }
+        public Geometry? Icon { get; }
         public bool HasIcon { get; }
         public bool OkButton { get; }
         public bool YesButton { get; }

@@ -1,6 +1,6 @@
 using SYRAVEX.Avalonia.ViewModels;
 using GarveRen.Core;
-using ReactiveUI.Fody.Helpers;
+using ReactiveUI.SourceGenerators;
 
 namespace GarveRen.Avalonia.ViewModels
 {
@@ -8,16 +8,16 @@ namespace GarveRen.Avalonia.ViewModels
   /// One switch per firmware feature. The [Reactive] setter notifies bindings only when the value
   /// actually changes.
   /// </summary>
-  public class LicenseFirmwareOptionsViewModel : ViewModelBase, ILicenseFirmwareOptions
+  public partial class LicenseFirmwareOptionsViewModel : ViewModelBase, ILicenseFirmwareOptions
   {
-    [Reactive] public bool OperatingSystem { get; set; }
-    [Reactive] public bool Logging { get; set; }
-    [Reactive] public bool RemainingBusSimulation { get; set; }
-    [Reactive] public bool Gateway { get; set; }
-    [Reactive] public bool Analyzing { get; set; }
-    [Reactive] public bool Control { get; set; }
-    [Reactive] public bool Driver { get; set; }
-    [Reactive] public bool Xcp { get; set; }
-    [Reactive] public bool MCPU { get; set; }
+    [Reactive] public partial bool Os { get; set; }
+    [Reactive] public partial bool Logging { get; set; }
+    [Reactive] public partial bool RemainingBusSimulation { get; set; }
+    [Reactive] public partial bool Gateway { get; set; }
+    [Reactive] public partial bool Analyzing { get; set; }
+    [Reactive] public partial bool Control { get; set; }
+    [Reactive] public partial bool Driver { get; set; }
+    [Reactive] public partial bool Xcp { get; set; }
+    [Reactive] public partial bool MCPU { get; set; }
   }
 }

@@ -1,12 +1,12 @@
 using SYRAVEX.Avalonia.ViewModels;
-using FL3XDevice.Infos;
+using SYRAVEXDevice.Infos;
 using GarveRen.Core;
-using ReactiveUI.Fody.Helpers;
+using ReactiveUI.SourceGenerators;
 using System;
 
 namespace GarveRen.Avalonia.ViewModels
 {
-  public class LicenseModelViewModel : ViewModelBase, ILicenseModel
+  public partial class LicenseModelViewModel : ViewModelBase, ILicenseModel
   {
     public LicenseModelViewModel()
     {
@@ -22,15 +22,15 @@ namespace GarveRen.Avalonia.ViewModels
       Key = new ulong[4];
     }
 
-    [Reactive] public HardwareType HardwareType { get; set; }
-    [Reactive] public ulong SerialNumber { get; set; }
+    [Reactive] public partial HardwareType HardwareType { get; set; }
+    [Reactive] public partial ulong SerialNumber { get; set; }
     public ulong[] Key { get; }
 
-    [Reactive] public bool FirmwareOptionsEnabled { get; set; }
-    [Reactive] public bool OperatingSystemOptionsEnabled { get; set; }
-    [Reactive] public bool BusOptionsEnabled { get; set; }
-    [Reactive] public bool CommunicationControllerOptionsEnabled { get; set; }
-    [Reactive] public bool RuntimeOptionsEnabled { get; set; }
+    [Reactive] public partial bool FirmwareOptionsEnabled { get; set; }
+    [Reactive] public partial bool OperatingSystemOptionsEnabled { get; set; }
+    [Reactive] public partial bool BusOptionsEnabled { get; set; }
+    [Reactive] public partial bool CommunicationControllerOptionsEnabled { get; set; }
+    [Reactive] public partial bool RuntimeOptionsEnabled { get; set; }
 
     public ILicenseFirmwareOptions FirmwareOptions { get; }
     public ILicenseRuntimeOptions RuntimeOptions { get; }
@@ -38,7 +38,7 @@ namespace GarveRen.Avalonia.ViewModels
     public ILicenseBusOptions BusOptions { get; }
     public ILicenseCommunicationControllerOptions CommunicationControllerOptions { get; }
 
-    [Reactive] public string CreatedBy { get; set; }
-    [Reactive] public DateTime CreatedTime { get; set; }
+    [Reactive] public partial string CreatedBy { get; set; }
+    [Reactive] public partial DateTime CreatedTime { get; set; }
   }
 }

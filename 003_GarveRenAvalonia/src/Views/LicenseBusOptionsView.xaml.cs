@@ -4,7 +4,7 @@ using Avalonia.Markup.Xaml;
 
 namespace GarveRen.Avalonia.Views
 {
-    public class LicenseBusOptionsView : UserControl
+    public partial class LicenseBusOptionsView : UserControl
     {
         public LicenseBusOptionsView()
         {

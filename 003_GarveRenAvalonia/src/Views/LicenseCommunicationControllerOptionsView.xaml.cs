@@ -4,7 +4,7 @@ using Avalonia.Markup.Xaml;
 
 namespace GarveRen.Avalonia.Views
 {
-    public class LicenseCommunicationControllerOptionsView : UserControl
+    public partial class LicenseCommunicationControllerOptionsView : UserControl
     {
         public LicenseCommunicationControllerOptionsView()
         {

@@ -10,7 +10,7 @@ namespace GarveRen.Avalonia.Views
 	/// <summary>
 	/// Code-behind for the firmware feature switches; all switch bindings are declared in the XAML.
 	/// </summary>
-	public class LicenseFirmwareOptionsView : UserControl
+	public partial class LicenseFirmwareOptionsView : UserControl
 	{
 		public LicenseFirmwareOptionsView()
 		{

@@ -9,7 +9,7 @@ namespace GarveRen.Avalonia.Views {
   /// <summary>
   /// Code-behind for the runtime options panel; all layout and bindings live in the XAML.
   /// </summary>
-  public class LicenseRuntimeOptionsView : UserControl {
+  public partial class LicenseRuntimeOptionsView : UserControl {
  public LicenseRuntimeOptionsView() {
   this.InitializeComponent();
  }

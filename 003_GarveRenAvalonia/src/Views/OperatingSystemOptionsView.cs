@@ -5,7 +5,7 @@ namespace GarveRen.Avalonia.Views
     /// <summary>
     /// Code-behind for the XAML view; rows and bindings live in the markup.
     /// </summary>
-    public class OperatingSystemOptionsView : global::Avalonia.Controls.UserControl
+    public partial class OperatingSystemOptionsView : global::Avalonia.Controls.UserControl
     {
         public OperatingSystemOptionsView()
         {

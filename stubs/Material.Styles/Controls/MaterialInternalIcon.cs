@@ -1,9 +1,8 @@
 // Stand-in for Material.Styles.Controls.MaterialInternalIcon (Material.Avalonia is not served): a path
-// icon chosen by Kind. The art is missing, so every kind is a blank placeholder.
+// icon chosen by Kind. The art is missing, so every kind is a blank placeholder (no geometry).
 using System;
 using Avalonia;
 using Avalonia.Controls;
-using Avalonia.Media;
 
 namespace Material.Styles.Controls
 {
@@ -11,11 +10,6 @@ namespace Material.Styles.Controls
     {
         public static readonly StyledProperty<string> KindProperty =
             AvaloniaProperty.Register<MaterialInternalIcon, string>(nameof(Kind));
-
-        static MaterialInternalIcon()
-        {
-            KindProperty.Changed.AddClassHandler<MaterialInternalIcon>((icon, e) => icon.Data = new PathGeometry());
-        }
 
         public string Kind
         {
