@@ -107,67 +107,8 @@
                      // allows assignments.
                      if (device.General.GetTinyInfo(out TinyInfoCollection pTinyInfoCollection, out byte numberOfTinys) == 0 && numberOfTinyAssignments > 0) {
                         for (int i = 0; i < numberOfTinys; i++) {
-                            // Transceiver positions are numbered from 1. Unlisted types show as
-                            // "Unknown" rather than being dropped.
-                            switch (pTinyInfoCollection.TinyInfos[i].TinyType) {
-                                case TinyType.CC_Empty:
-                                    tinyInfos.Add(new TinyInfo(i + 1, "Empty"));
-                                    break;
-                                case TinyType.CC_FRAY:
-                                    tinyInfos.Add(new TinyInfo(i + 1, "FlexRay"));
-                                    break;
-                                case TinyType.CC_CAN:
-                                    tinyInfos.Add(new TinyInfo(i + 1, "CAN"));
-                                    break;
-                                case TinyType.CC_ETHERNET:
-                                    tinyInfos.Add(new TinyInfo(i + 1, "Ethernet"));
-                                    break;
-                                case TinyType.RS232:
-                                    tinyInfos.Add(new TinyInfo(i + 1, "RS232"));
-                                    break;
-                                case TinyType.CC_CAN_LS:
-                                    tinyInfos.Add(new TinyInfo(i + 1, "CAN LS"));
-                                    break;
-                                case TinyType.CC_CAN_HS:
-                                    tinyInfos.Add(new TinyInfo(i + 1, "CAN HS"));
-                                    break;
-                                case TinyType.CC_LIN:
-                                    tinyInfos.Add(new TinyInfo(i + 1, "LIN"));
-                                    break;
-                                case TinyType.CC_KLINE:
-                                    tinyInfos.Add(new TinyInfo(i + 1, "K-Line"));
-                                    break;
-                                case TinyType.CC_FRAY_ISO:
-                                    tinyInfos.Add(new TinyInfo(i + 1, "FlexRay ISO"));
-                                    break;
-                                case TinyType.CC_CAN_HS_ISO:
-                                    tinyInfos.Add(new TinyInfo(i + 1, "CAN HS ISO"));
-                                    break;
-                                case TinyType.CC_CAN_LS_ISO:
-                                    tinyInfos.Add(new TinyInfo(i + 1, "CAN LS ISO"));
-                                    break;
-                                case TinyType.CC_CAN_LIN_ISO:
-                                    tinyInfos.Add(new TinyInfo(i + 1, "CAN LIN ISO"));
-                                    break;
-                                case TinyType.CC_CAN_RS232_ISO:
-                                    tinyInfos.Add(new TinyInfo(i + 1, "CAN RS232 ISO"));
-                                    break;
-                                case TinyType.CC_CAN_FD:
-                                    tinyInfos.Add(new TinyInfo(i + 1, "CAN FD"));
-                                    break;
-                                case TinyType.CC_CAN_FD_ISO:
-                                    tinyInfos.Add(new TinyInfo(i + 1, "CAN FD ISO"));
-                                    break;
-                                case TinyType.CC_CAN_USB:
-                                    tinyInfos.Add(new TinyInfo(i + 1, "CAN USB"));
-                                    break;
-                                case TinyType.CC_AETH:
-                                    tinyInfos.Add(new TinyInfo(i + 1, "Automotive Ethernet"));
-                                    break;
-                                default:
-                                    tinyInfos.Add(new TinyInfo(i + 1, "Unknown"));
-                                    break;
-                            }
+                            // Transceiver positions are numbered from 1.
+                            tinyInfos.Add(CreateTinyInfo(i + 1, pTinyInfoCollection.TinyInfos[i].TinyType));
                          }
                      }
  
@@ -176,6 +117,55 @@
                  } 
             }
         }
+
+        /// <summary>
+        /// Names a transceiver type for display. The network manager names its units' transceivers
+        /// the same way.
+        /// </summary>
+        internal static ITinyInfo CreateTinyInfo(int slot, TinyType tinyType) {
+            // Unlisted types show as "Unknown" rather than being dropped.
+            switch (tinyType) {
+                case TinyType.CC_Empty:
+                    return new TinyInfo(slot, "Empty");
+                case TinyType.CC_FRAY:
+                    return new TinyInfo(slot, "FlexRay");
+                case TinyType.CC_CAN:
+                    return new TinyInfo(slot, "CAN");
+                case TinyType.CC_ETHERNET:
+                    return new TinyInfo(slot, "Ethernet");
+                case TinyType.RS232:
+                    return new TinyInfo(slot, "RS232");
+                case TinyType.CC_CAN_LS:
+                    return new TinyInfo(slot, "CAN LS");
+                case TinyType.CC_CAN_HS:
+                    return new TinyInfo(slot, "CAN HS");
+                case TinyType.CC_LIN:
+                    return new TinyInfo(slot, "LIN");
+                case TinyType.CC_KLINE:
+                    return new TinyInfo(slot, "K-Line");
+                case TinyType.CC_FRAY_ISO:
+                    return new TinyInfo(slot, "FlexRay ISO");
+                case TinyType.CC_CAN_HS_ISO:
+                    return new TinyInfo(slot, "CAN HS ISO");
+                case TinyType.CC_CAN_LS_ISO:
+                    return new TinyInfo(slot, "CAN LS ISO");
+                case TinyType.CC_CAN_LIN_ISO:
+                    return new TinyInfo(slot, "CAN LIN ISO");
+                case TinyType.CC_CAN_RS232_ISO:
+                    return new TinyInfo(slot, "CAN RS232 ISO");
+                case TinyType.CC_CAN_FD:
+                    return new TinyInfo(slot, "CAN FD");
+                case TinyType.CC_CAN_FD_ISO:
+                    return new TinyInfo(slot, "CAN FD ISO");
+                case TinyType.CC_CAN_USB:
+                    return new TinyInfo(slot, "CAN USB");
+                case TinyType.CC_AETH:
+                    return new TinyInfo(slot, "Automotive Ethernet");
+                default:
+                    return new TinyInfo(slot, "Unknown");
+            }
+        }
+
          public async Task<bool> FlashImage(IDeviceInfo deviceInfo, Stream binary, string location) {
              using (LogContext.PushProperty("Serial", deviceInfo?.SerialNumber ?? 0)) {
                  FlexCardDeviceInfo fcDeviceInfo = deviceInfo as FlexCardDeviceInfo;
@@ -189,11 +179,11 @@
                  }
                  // Upper bounds follow the per-type slot counts used in GetAdditionalInfo.
                  if (deviceInfo.DeviceType == 0x09 && index > 8) {
-                     Logger.Error("Invalid location number. Only values from 0 to 7 are valid. {index}", index);
+                     Logger.Error("Invalid location number. Only values from 0 to 8 are valid. {index}", index);
                      return false;
                  }
                  if (deviceInfo.DeviceType == 0x0E && index > 2) {
-                     Logger.Error("Invalid location number. Only values from 0 to 1 are valid. {index}", index);
+                     Logger.Error("Invalid location number. Only values from 0 to 2 are valid. {index}", index);
                      return false;
                  }
  

@@ -1,5 +1,6 @@
 using Sytavio.Hardware.FlexCard;
 using GarveRen.Core;
+using SYRAVEXDevice.Infos;
 
 namespace CytaRen.Core.Internal.FlexCardApi
 {
@@ -27,7 +28,7 @@ namespace CytaRen.Core.Internal.FlexCardApi
         {
           // The model type is chosen by hardware device id, and then filled from the card's
           // hardware and software info.
-          var licenseModel = this.licenseModelFactory.Create(info.InfoHardware.DeviceId);
+          var licenseModel = this.licenseModelFactory.Create((HardwareType)info.InfoHardware.DeviceId);
 
           licenseModel.SerialNumber = info.InfoHardware.Serial;
           licenseModel.CommunicationControllerOptions.CAN = (uint)info.InfoHardware.LicensedCCs.CAN;

@@ -1,6 +1,7 @@
 using System;
 using System.Net;
 using System.Net.Sockets;
+using System.Threading;
 using System.Threading.Tasks;
 using Sytavio.Hardware.Communications;
 using Serilog;
@@ -32,9 +33,9 @@ namespace CytaRen.Core.Internal.HwCom
         using (var client = new TcpClient())
         {
           // The wait is bounded by the connect timeout. A connect that does not finish in time is
-          // reported as a failure.
-          var asyncConnect = client.BeginConnect(remoteEndpoint.Address, remoteEndpoint.Port, null, null);
-          asyncConnect.AsyncWaitHandle.WaitOne(message.ConnectTimeout);
+          // reported as a failure. The wait holds no thread, so many requests can wait at once.
+          var connect = client.ConnectAsync(remoteEndpoint.Address, remoteEndpoint.Port);
+          await Task.WhenAny(connect, Task.Delay(message.ConnectTimeout));
 
           if (!client.Connected)
           {
@@ -43,10 +44,7 @@ namespace CytaRen.Core.Internal.HwCom
             return new RequestResult<TResult>(default, ResultType.FcResLibraryNotLoaded);
           }
 
-          client.EndConnect(asyncConnect);
-
           NetworkStream stream = client.GetStream();
-          // The stream's ReadTimeout applies to blocking reads only. ReadAsync does not use it.
           stream.ReadTimeout = (int)message.ReadTimeout.TotalMilliseconds;
 
           Logger.Debug("Send request {request}", message.GetType());
@@ -56,8 +54,11 @@ namespace CytaRen.Core.Internal.HwCom
           // The reply buffer is sized to exactly one expected frame, 10 bytes plus the size hint.
           var response = new byte[message.ResponsePayloadSizeHint + MessageBuilder.MessageLengthHeaderAndTrailer];
           // A single read is made. A reply split across TCP segments comes back short and is
-          // treated as an invalid frame.
-          var numBytesReceived = await stream.ReadAsync(response, 0, response.Length);
+          // treated as an invalid frame. The stream's ReadTimeout applies to blocking reads only, so
+          // the read is cancelled after ReadTimeout: a peer that never answers throws
+          // OperationCanceledException.
+          using var readTimeout = new CancellationTokenSource(message.ReadTimeout);
+          var numBytesReceived = await stream.ReadAsync(response, 0, response.Length, readTimeout.Token);
 
           if (numBytesReceived != response.Length)
           {
