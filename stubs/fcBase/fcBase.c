@@ -197,7 +197,7 @@ enum { CC_BOTH = 2 };
 
 enum {
     ERR_HANDLE = 1, ERR_CARD, ERR_CC, ERR_BUFFER, ERR_INDEX, ERR_PARAMETER, ERR_RECONFIGURE,
-    ERR_NOT_CONFIGURED, ERR_FILE, ERR_EMPTY_IMAGE, ERR_FACTORY_IMAGE, ERR_COUNT
+    ERR_NOT_CONFIGURED, ERR_FILE, ERR_EMPTY_IMAGE, ERR_COUNT
 };
 
 static const char *error_texts[ERR_COUNT] = {
@@ -212,7 +212,6 @@ static const char *error_texts[ERR_COUNT] = {
     "Communication controller is not configured",
     "Configuration file cannot be read",
     "Firmware image slot is empty",
-    "The factory image cannot be written",
 };
 
 #define ERROR_TYPE_ERROR 3u
@@ -834,8 +833,6 @@ EXPORT uint32_t fcbFWSelectImage(void *h, uint32_t index)
 EXPORT uint32_t fcbReconfigureStartV2(void *h, uint32_t index)
 {
     WITH_CARD(h);
-    if (index == 0)
-        FAIL(ERR_FACTORY_IMAGE);
     if (index > (uint32_t)card->slotCount)
         FAIL(ERR_INDEX);
     set_empty(&card->slots[index]);
