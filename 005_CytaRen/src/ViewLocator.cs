@@ -1,3 +1,4 @@
+using System;
 using Avalonia.Controls;
 using Avalonia.Controls.Templates;
 
@@ -5,26 +6,24 @@ namespace CytaRen
 {
   /// <summary>
   /// Builds the view of a view model: "XViewModel" becomes "XView", looked up in the view model's
-  /// own assembly, so the views of the libraries are found too.
+  /// own assembly, so the views of the libraries are found too. View models without such a view
+  /// are left to other templates.
   /// </summary>
   public class ViewLocator : IDataTemplate
   {
     public Control? Build(object? data)
     {
-      var name = data!.GetType().FullName!.Replace("ViewModel", "View");
-      var type = data.GetType().Assembly.GetType(name);
-
-      if (type != null)
-      {
-        return (Control)System.Activator.CreateInstance(type)!;
-      }
-
-      return new TextBlock { Text = "Not Found: " + name };
+      return (Control)Activator.CreateInstance(ViewType(data!)!)!;
     }
 
     public bool Match(object? data)
     {
-      return data != null && data.GetType().Name.EndsWith("ViewModel");
+      return data != null && data.GetType().Name.EndsWith("ViewModel") && ViewType(data) != null;
+    }
+
+    private static Type? ViewType(object data)
+    {
+      return data.GetType().Assembly.GetType(data.GetType().FullName!.Replace("ViewModel", "View"));
     }
   }
 }

@@ -1,30 +1,29 @@
-using System;
+using System.Reflection;
 using Avalonia;
+using Avalonia.Controls.ApplicationLifetimes;
 using Avalonia.Headless;
-using Avalonia.Markup.Xaml.Styling;
 using Avalonia.ReactiveUI;
-using Avalonia.Themes.Fluent;
 
 [assembly: AvaloniaTestApplication(typeof(CytaRen.Tests.Ui.TestAppBuilder))]
 
 namespace CytaRen.Tests.Ui
 {
     /// <summary>
-    /// The application the headless view tests run in: the Fluent theme and the DialogHost styles.
+    /// The headless view tests run in the program's own App (themes, styles, converters, view
+    /// locator). The App wires its start-up to a desktop lifetime, so the builder is given one
+    /// (SetupWithLifetime would also set the App up); the program tests raise its Startup
+    /// (ProgramHost).
     /// </summary>
-    public class TestApplication : Application
-    {
-        public override void Initialize()
-        {
-            Styles.Add(new FluentTheme());
-            Styles.Add(new StyleInclude(new Uri("avares://CytaRen.Tests/")) { Source = new Uri("avares://DialogHost.Avalonia/Styles.xaml") });
-        }
-    }
-
     public static class TestAppBuilder
     {
-        public static AppBuilder BuildAvaloniaApp() => AppBuilder.Configure<TestApplication>()
-            .UseHeadless(new AvaloniaHeadlessPlatformOptions())
-            .UseReactiveUI();
+        public static AppBuilder BuildAvaloniaApp()
+        {
+            var builder = AppBuilder.Configure<CytaRen.App>()
+                .UseHeadless(new AvaloniaHeadlessPlatformOptions())
+                .UseReactiveUI();
+            typeof(AppBuilder).GetField("_lifetime", BindingFlags.Instance | BindingFlags.NonPublic)!
+                .SetValue(builder, new ClassicDesktopStyleApplicationLifetime());
+            return builder;
+        }
     }
 }

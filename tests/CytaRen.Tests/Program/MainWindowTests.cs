@@ -1,0 +1,110 @@
+using System.Linq;
+using System.Net;
+using Avalonia.Controls;
+using Avalonia.Headless.XUnit;
+using CytaRen.Tests.Core;
+using CytaRen.ViewModels;
+using CytaRen.Views;
+using SYRAVEX.Avalonia.Views;
+using Xunit;
+using static CytaRen.Tests.Program.ProgramHost;
+
+namespace CytaRen.Tests.Program
+{
+    [Collection(HwComCollection.Name)]
+    public class MainWindowTests
+    {
+        private readonly NetworkUnitFixture unit;
+
+        public MainWindowTests(NetworkUnitFixture unit)
+        {
+            this.unit = unit;
+        }
+
+        private static string[] ListedTexts(MainWindow window) =>
+            Find<DeviceView>(window).SelectMany(Find<TextBlock>).Select(x => x.Text).ToArray();
+
+        [AvaloniaFact]
+        public void MainWindowScansAtOnceAndListsTheCards()
+        {
+            var window = StartMainWindow();
+
+            var texts = ListedTexts(window);
+            Assert.Equal(2, Find<DeviceView>(window).Count());
+            Assert.Contains("FlexCard PMC II", texts);
+            Assert.Contains("FlexCard USB", texts);
+        }
+
+        [AvaloniaFact]
+        public void ConfigureScanAddsAnAddressAndItsCloseRescansForTheUnit()
+        {
+            var window = StartMainWindow();
+            Click(ButtonNamed(window, "Configure Scan"));
+            var view = Find<ConfigureScanView>(window).Single();
+            var address = Find<TextBox>(view).Single();
+
+            address.Text = "127.0.0.1";
+            Click(ButtonNamed(view, "Add"));
+            Click(ButtonNamed(view, "Close"));
+            WaitFor(() => window.ViewModel!.DevicesViewModel.Content == null && !window.ViewModel.DevicesViewModel.IsScanning);
+
+            var texts = ListedTexts(window);
+            Assert.Equal(3, Find<DeviceView>(window).Count());
+            Assert.Contains($"Serial: {unit.Unit.SerialNumber}", texts);
+            Assert.Contains("IP: 127.0.0.1", texts);
+        }
+
+        [AvaloniaFact]
+        public void ConfigureScanRefusesInvalidAndDuplicateAddresses()
+        {
+            var window = StartMainWindow();
+            Click(ButtonNamed(window, "Configure Scan"));
+            var view = Find<ConfigureScanView>(window).Single();
+            var address = Find<TextBox>(view).Single();
+            var add = ButtonNamed(view, "Add");
+
+            address.Text = "300.1.2.3";
+            WaitFor(() => true);
+            Assert.Contains("Invalid ip address", DataValidationErrors.GetErrors(address)!.Cast<object>().Select(x => x.ToString()));
+            Assert.False(add.IsEffectivelyEnabled);
+
+            address.Text = "127.0.0.9";
+            WaitFor(() => add.IsEffectivelyEnabled);
+            Assert.False(DataValidationErrors.GetHasErrors(address));
+            Click(add);
+            Assert.False(add.IsEffectivelyEnabled);
+        }
+
+        [AvaloniaFact]
+        public void AboutShowsTheApplicationNameAndVersion()
+        {
+            var window = StartMainWindow();
+            Click(ButtonNamed(window, "About"));
+            WaitFor(() => Find<AboutView>(window).Any());
+
+            var about = Find<AboutView>(window).Single();
+            var model = (SYRAVEX.Avalonia.ViewModels.AboutViewModel)about.DataContext!;
+            var texts = Find<TextBlock>(about).Select(x => x.Text).ToArray();
+            Assert.Contains(model.ApplicationName, texts);
+            Assert.Contains(texts, x => x != null && x.Contains(typeof(MainWindowViewModel).Assembly.GetName().Version!.ToString()));
+        }
+
+        [AvaloniaFact]
+        public void WindowRefusesToCloseWhileTheUnitScreenIsBusy()
+        {
+            var window = StartMainWindow();
+            var devices = window.ViewModel!.DevicesViewModel;
+            devices.SelectedDevice = devices.Devices!.First();
+            WaitFor(() => Find<DeviceUpdateView>(window).Any());
+            var screen = (DeviceUpdateViewModel)devices.Content!;
+
+            screen.BlockInput = true;
+            window.Close();
+            Assert.True(window.IsVisible);
+
+            screen.BlockInput = false;
+            window.Close();
+            Assert.False(window.IsVisible);
+        }
+    }
+}
