@@ -24,7 +24,7 @@ namespace CytaRen.Tests.Core
     /// A .fwf file: "FWF1", u32 count, per image u32 device id, u32 name length, name, u32 data
     /// length, data; the data starts with version and CC count words.
     /// </summary>
-    private static MemoryStream FwfFile(params (int deviceId, string name, int[] words, int length)[] images)
+    internal static MemoryStream FwfFile(params (int deviceId, string name, int[] words, int length)[] images)
     {
       var stream = new MemoryStream();
       var writer = new BinaryWriter(stream);

@@ -59,7 +59,7 @@ namespace CytaRen.Tests.Program
             root.GetVisualDescendants().OfType<T>();
 
         public static Button ButtonNamed(Visual root, string content) =>
-            Find<Button>(root).First(x => x.Content as string == content);
+            Find<Button>(root).First(x => (x.Content as string ?? (x.Content as TextBlock)?.Text) == content);
 
         public static void Click(Button button)
         {
