@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Text;
 using GarveRen.Core;
+using GarveRen.Avalonia.ViewModels;
 using GarveRen.Core.LicenseFile;
 using SYRAVEXDevice.Infos;
 using Xunit;
@@ -14,7 +15,7 @@ namespace CytaRen.Tests.License
         private const HardwareType Card = (HardwareType)9;
         private const HardwareType NetworkUnit = (HardwareType)23;
 
-        private readonly LicenseModelFactory<LicenseModel> factory = new(new HardwareInfoMapping(false));
+        private readonly LicenseModelFactory<LicenseModelViewModel> factory = new(new HardwareInfoMapping(false));
 
         private static ILicenseModel Filled(ILicenseModel model)
         {

@@ -90,7 +90,7 @@ namespace CytaRen.Tests.Program
         }
 
         [AvaloniaFact]
-        public void WindowRefusesToCloseWhileTheUnitScreenIsBusy()
+        public void WindowAndUnitScreenRefuseToCloseWhileBusy()
         {
             var window = StartMainWindow();
             var devices = window.ViewModel!.DevicesViewModel;
@@ -98,11 +98,18 @@ namespace CytaRen.Tests.Program
             WaitFor(() => Find<DeviceUpdateView>(window).Any());
             var screen = (DeviceUpdateViewModel)devices.Content!;
 
+            var close = ButtonNamed(Find<DeviceUpdateView>(window).Single(), "Close");
+
             screen.BlockInput = true;
             window.Close();
             Assert.True(window.IsVisible);
+            WaitFor(() => true);
+            Assert.False(close.IsEffectivelyEnabled);
 
             screen.BlockInput = false;
+            WaitFor(() => close.IsEffectivelyEnabled);
+            Click(close);
+            Assert.Null(devices.Content);
             window.Close();
             Assert.False(window.IsVisible);
         }
