@@ -27,17 +27,11 @@ namespace Sytavio.Hardware.FlexCard
             : base(intern.UnionMsgBufCfgInternal.Tx.ChannelFilter, intern.UnionMsgBufCfgInternal.Tx.CycleCounterFilter, MsgBufType.MsgBufTx)
         {
             FrameId = intern.UnionMsgBufCfgInternal.Tx.FrameId;
-            TxMode = intern.UnionMsgBufCfgInternal.Tx.TxMode;
         }
 
         /// <summary>
         /// Frame id (slot) of the buffer, 1-2047.
         /// </summary>
         public uint FrameId { get; set; }
-
-        /// <summary>
-        /// Sends once per Transmit call or in every matching cycle.
-        /// </summary>
-        public MsgBufTxMode TxMode { get; set; }
     }
 }

@@ -111,7 +111,7 @@ typedef struct {
 } EthernetPacketInternal;
 
 typedef struct { uint32_t FrameId; int32_t ChannelFilter; uint32_t CycleCounterFilter; } MsgBufCfgRxInternal;
-typedef struct { uint32_t FrameId; int32_t ChannelFilter; uint32_t CycleCounterFilter; int32_t TxMode; } MsgBufCfgTxInternal;
+typedef struct { uint32_t FrameId; int32_t ChannelFilter; uint32_t CycleCounterFilter; } MsgBufCfgTxInternal;
 typedef struct { int32_t ChannelFilter; uint32_t CycleCounterFilter; } MsgBufCfgFifoInternal;
 typedef struct {
     int32_t Type;
@@ -171,7 +171,7 @@ _Static_assert(sizeof(FlexRayPacketInternal) == 32, "FlexRayPacketInternal");
 _Static_assert(sizeof(CANPacketInternal) == 28, "CANPacketInternal");
 _Static_assert(sizeof(CANFDPacketInternal) == 32, "CANFDPacketInternal");
 _Static_assert(sizeof(EthernetPacketInternal) == 24, "EthernetPacketInternal");
-_Static_assert(sizeof(MsgBufCfgInternal) == 20, "MsgBufCfgInternal");
+_Static_assert(sizeof(MsgBufCfgInternal) == 16, "MsgBufCfgInternal");
 _Static_assert(sizeof(FRCcConfig) == 276, "FRCcConfig");
 _Static_assert(sizeof(CANCcConfigInternal) == 12, "CANCcConfigInternal");
 _Static_assert(sizeof(CANFDCcConfigInternal) == 24, "CANFDCcConfigInternal");

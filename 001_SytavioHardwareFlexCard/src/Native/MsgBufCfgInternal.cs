@@ -21,7 +21,6 @@ namespace Sytavio.Hardware.FlexCard.Native
 			UnionMsgBufCfgInternal.Tx.FrameId = cfg.FrameId;
 			UnionMsgBufCfgInternal.Tx.ChannelFilter = cfg.ChannelFilter;
 			UnionMsgBufCfgInternal.Tx.CycleCounterFilter = cfg.CycleCounterFilter;
-			UnionMsgBufCfgInternal.Tx.TxMode = cfg.TxMode;
 		}
 
 		internal MsgBufCfgInternal(MsgBufCfgFifo cfg)

@@ -10,7 +10,5 @@ namespace Sytavio.Hardware.FlexCard.Native
 		internal Channel ChannelFilter;
 
 		internal uint CycleCounterFilter;
-
-		internal MsgBufTxMode TxMode;
 	}
 }

@@ -53,13 +53,13 @@ namespace CytaRen.Tests.FlexCard
 
             Assert.Equal(0u, device.FlexRay.ConfigureMessageBuffer(Cc.Cc2, ref rxId, new MsgBufCfgRx(Channel.ChannelA, 1) { FrameId = 7 }));
             Assert.Equal(0u, device.FlexRay.ConfigureMessageBuffer(Cc.Cc2, ref txId, new MsgBufCfgTx { FrameId = 8 }));
-            Assert.Equal(0u, device.FlexRay.ReconfigureMessageBuffer(Cc.Cc2, txId, new MsgBufCfgTx(Channel.ChannelB, 2) { FrameId = 9, TxMode = MsgBufTxMode.MsgBufTxContinous }));
+            Assert.Equal(0u, device.FlexRay.ReconfigureMessageBuffer(Cc.Cc2, txId, new MsgBufCfgTx(Channel.ChannelB, 2) { FrameId = 9 }));
             device.FlexRay.GetMessageBuffer(Cc.Cc2, rxId, out MsgBufCfg rx);
             device.FlexRay.GetMessageBuffer(Cc.Cc2, txId, out MsgBufCfg tx);
 
             Assert.NotEqual(rxId, txId);
             Assert.Equal((7u, Channel.ChannelA, 1u), (Assert.IsType<MsgBufCfgRx>(rx).FrameId, rx.ChannelFilter, rx.CycleCounterFilter));
-            Assert.Equal((9u, Channel.ChannelB, MsgBufTxMode.MsgBufTxContinous), (Assert.IsType<MsgBufCfgTx>(tx).FrameId, tx.ChannelFilter, ((MsgBufCfgTx)tx).TxMode));
+            Assert.Equal((9u, Channel.ChannelB, 2u), (Assert.IsType<MsgBufCfgTx>(tx).FrameId, tx.ChannelFilter, tx.CycleCounterFilter));
 
             Assert.Equal(0u, device.FlexRay.ResetMessageBuffers(Cc.Cc2));
             Assert.Equal("Invalid message buffer", ErrorText(device.FlexRay.GetMessageBuffer(Cc.Cc2, txId, out tx)));
