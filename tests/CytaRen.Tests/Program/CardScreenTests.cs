@@ -97,7 +97,7 @@ namespace CytaRen.Tests.Program
         {
             var window = StartMainWindow();
             var screen = Open(window, Serial);
-            var firmware = Find<FlexCardFirmwareUpdateView>(screen).Single();
+            var firmware = View<FlexCardFirmwareUpdateView>(screen);
             var fwf = Path.GetTempFileName();
             using (var file = File.Create(fwf))
                 CardManagerTests.FwfFile((9, "PMC II image", new[] { 3, 1, 4, 1, 2, 2 }, 128)).CopyTo(file);

@@ -28,9 +28,9 @@ namespace CytaRen.Tests.Program
         public void MainWindowScansAtOnceAndListsTheCards()
         {
             var window = StartMainWindow();
+            WaitFor(() => Find<DeviceView>(window).Count() == 2);
 
             var texts = ListedTexts(window);
-            Assert.Equal(2, Find<DeviceView>(window).Count());
             Assert.Contains("FlexCard PMC II", texts);
             Assert.Contains("FlexCard USB", texts);
         }
@@ -40,16 +40,16 @@ namespace CytaRen.Tests.Program
         {
             var window = StartMainWindow();
             Click(ButtonNamed(window, "Configure Scan"));
-            var view = Find<ConfigureScanView>(window).Single();
+            var view = View<ConfigureScanView>(window);
             var address = Find<TextBox>(view).Single();
 
             address.Text = "127.0.0.1";
             Click(ButtonNamed(view, "Add"));
             Click(ButtonNamed(view, "Close"));
             WaitFor(() => window.ViewModel!.DevicesViewModel.Content == null && !window.ViewModel.DevicesViewModel.IsScanning);
+            WaitFor(() => Find<DeviceView>(window).Count() == 3);
 
             var texts = ListedTexts(window);
-            Assert.Equal(3, Find<DeviceView>(window).Count());
             Assert.Contains($"Serial: {unit.Unit.SerialNumber}", texts);
             Assert.Contains("IP: 127.0.0.1", texts);
         }
@@ -59,7 +59,7 @@ namespace CytaRen.Tests.Program
         {
             var window = StartMainWindow();
             Click(ButtonNamed(window, "Configure Scan"));
-            var view = Find<ConfigureScanView>(window).Single();
+            var view = View<ConfigureScanView>(window);
             var address = Find<TextBox>(view).Single();
             var add = ButtonNamed(view, "Add");
 
@@ -80,9 +80,7 @@ namespace CytaRen.Tests.Program
         {
             var window = StartMainWindow();
             Click(ButtonNamed(window, "About"));
-            WaitFor(() => Find<AboutView>(window).Any());
-
-            var about = Find<AboutView>(window).Single();
+            var about = View<AboutView>(window);
             var model = (SYRAVEX.Avalonia.ViewModels.AboutViewModel)about.DataContext!;
             var texts = Find<TextBlock>(about).Select(x => x.Text).ToArray();
             Assert.Contains(model.ApplicationName, texts);
@@ -95,10 +93,8 @@ namespace CytaRen.Tests.Program
             var window = StartMainWindow();
             var devices = window.ViewModel!.DevicesViewModel;
             devices.SelectedDevice = devices.Devices!.First();
-            WaitFor(() => Find<DeviceUpdateView>(window).Any());
+            var close = ButtonNamed(View<DeviceUpdateView>(window), "Close");
             var screen = (DeviceUpdateViewModel)devices.Content!;
-
-            var close = ButtonNamed(Find<DeviceUpdateView>(window).Single(), "Close");
 
             screen.BlockInput = true;
             window.Close();

@@ -55,7 +55,7 @@ namespace CytaRen.Tests.Program
             {
                 var window = StartMainWindow();
                 ScanLoopback(window);
-                var firmware = Find<FlexDeviceFirmwareUpdateView>(Open(window, unit.Unit.SerialNumber)).Single();
+                var firmware = View<FlexDeviceFirmwareUpdateView>(Open(window, unit.Unit.SerialNumber));
                 var image = Path.Combine(Path.GetTempPath(), "unit.fpga");
                 File.WriteAllBytes(image, new byte[] { 1, 2, 3, 4 });
 

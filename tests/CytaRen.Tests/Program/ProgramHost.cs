@@ -61,9 +61,18 @@ namespace CytaRen.Tests.Program
         public static Button ButtonNamed(Visual root, string content) =>
             Find<Button>(root).First(x => (x.Content as string ?? (x.Content as TextBlock)?.Text) == content);
 
+        /// <summary>
+        /// Waits until the view is shown (a new screen is built on the next layout pass).
+        /// </summary>
+        public static T View<T>(Visual root) where T : Visual
+        {
+            WaitFor(() => Find<T>(root).Any());
+            return Find<T>(root).Single();
+        }
+
         public static void Click(Button button)
         {
-            Dispatcher.UIThread.RunJobs();
+            WaitFor(() => button.IsEffectivelyEnabled);
             button.Command!.Execute(button.CommandParameter);
             Dispatcher.UIThread.RunJobs();
         }

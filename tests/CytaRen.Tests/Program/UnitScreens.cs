@@ -25,10 +25,11 @@ namespace CytaRen.Tests.Program
         /// </summary>
         public static DeviceUpdateView Open(MainWindow window, ulong serial)
         {
-            var list = Find<ListBox>(Find<DevicesView>(window).Single()).Single();
+            var list = Find<ListBox>(View<DevicesView>(window)).Single();
             list.SelectedItem = list.Items.Cast<DeviceViewModel>().Single(x => x.Serial == serial);
-            WaitFor(() => (Find<DeviceUpdateView>(window).SingleOrDefault()?.ViewModel?.CurrentLicense) != null);
-            return Find<DeviceUpdateView>(window).Single();
+            var screen = View<DeviceUpdateView>(window);
+            WaitFor(() => screen.ViewModel?.CurrentLicense != null);
+            return screen;
         }
 
         /// <summary>
@@ -37,7 +38,7 @@ namespace CytaRen.Tests.Program
         public static void ScanLoopback(MainWindow window)
         {
             Click(ButtonNamed(window, "Configure Scan"));
-            var view = Find<ConfigureScanView>(window).Single();
+            var view = View<ConfigureScanView>(window);
             Find<TextBox>(view).Single().Text = "127.0.0.1";
             Click(ButtonNamed(view, "Add"));
             Click(ButtonNamed(view, "Close"));
