@@ -10,20 +10,17 @@ namespace CytaRen.Tests.Ui
 {
     /// <summary>
     /// The headless view tests run in the program's own App (themes, styles, converters, view
-    /// locator). The App wires its start-up to a desktop lifetime, so the builder is given one
-    /// (SetupWithLifetime would also set the App up); the program tests raise its Startup
+    /// locator). The App wires its start-up to a desktop lifetime, so every test's App is given a
+    /// new one (SetupWithLifetime would also set the App up); the program tests raise its Startup
     /// (ProgramHost).
     /// </summary>
     public static class TestAppBuilder
     {
-        public static AppBuilder BuildAvaloniaApp()
-        {
-            var builder = AppBuilder.Configure<CytaRen.App>()
-                .UseHeadless(new AvaloniaHeadlessPlatformOptions())
-                .UseReactiveUI();
-            typeof(AppBuilder).GetField("_lifetime", BindingFlags.Instance | BindingFlags.NonPublic)!
-                .SetValue(builder, new ClassicDesktopStyleApplicationLifetime());
-            return builder;
-        }
+        private static readonly FieldInfo Lifetime = typeof(AppBuilder).GetField("_lifetime", BindingFlags.Instance | BindingFlags.NonPublic)!;
+
+        public static AppBuilder BuildAvaloniaApp() => AppBuilder.Configure<CytaRen.App>()
+            .UseHeadless(new AvaloniaHeadlessPlatformOptions())
+            .UseReactiveUI()
+            .AfterPlatformServicesSetup(builder => Lifetime.SetValue(builder, new ClassicDesktopStyleApplicationLifetime()));
     }
 }
