@@ -81,6 +81,18 @@ namespace CytaRen.Tests.Core
       Assert.False(await Manager.SetLicense(unreachable, License(unit, 1, false)));
       Assert.False(await Manager.Restart(unreachable));
       Assert.Null(await Manager.GetAdditionalInfo(unreachable));
+
+      // A unit that takes the connection and never answers fails the same way once the read times out.
+      var silent = new System.Net.Sockets.TcpListener(IPAddress.Parse("127.0.0.4"), 1500);
+      silent.Start();
+      try
+      {
+        Assert.Null(await Manager.GetLicense(new FlexDeviceDeviceInfo(IPAddress.Parse("127.0.0.4"), unit.DeviceType, unit.DeviceName, unit.SerialNumber)));
+      }
+      finally
+      {
+        silent.Stop();
+      }
     }
   }
 }

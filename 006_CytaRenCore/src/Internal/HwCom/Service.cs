@@ -55,10 +55,17 @@ namespace CytaRen.Core.Internal.HwCom
           var response = new byte[message.ResponsePayloadSizeHint + MessageBuilder.MessageLengthHeaderAndTrailer];
           // A single read is made. A reply split across TCP segments comes back short and is
           // treated as an invalid frame. The stream's ReadTimeout applies to blocking reads only, so
-          // the read is cancelled after ReadTimeout: a peer that never answers throws
-          // OperationCanceledException.
+          // the read is cancelled after ReadTimeout: a peer that never answers gives no bytes.
           using var readTimeout = new CancellationTokenSource(message.ReadTimeout);
-          var numBytesReceived = await stream.ReadAsync(response, 0, response.Length, readTimeout.Token);
+          int numBytesReceived;
+          try
+          {
+            numBytesReceived = await stream.ReadAsync(response, 0, response.Length, readTimeout.Token);
+          }
+          catch (OperationCanceledException)
+          {
+            numBytesReceived = 0;
+          }
 
           if (numBytesReceived != response.Length)
           {
