@@ -39,14 +39,7 @@ namespace CytaRen.Tests.Program
         public void ConfigureScanAddsAnAddressAndItsCloseRescansForTheUnit()
         {
             var window = StartMainWindow();
-            Click(ButtonNamed(window, "Configure Scan"));
-            var view = View<ConfigureScanView>(window);
-            var address = Find<TextBox>(view).Single();
-
-            address.Text = "127.0.0.1";
-            Click(ButtonNamed(view, "Add"));
-            Click(ButtonNamed(view, "Close"));
-            WaitFor(() => window.ViewModel!.DevicesViewModel.Content == null && !window.ViewModel.DevicesViewModel.IsScanning);
+            UnitScreens.ScanLoopback(window);
             WaitFor(() => Find<DeviceView>(window).Count() == 3);
 
             var texts = ListedTexts(window);
