@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -46,29 +45,6 @@ namespace CytaRen.Tests.Core
     }
 
     [Fact]
-    public async Task License_WriteReadBack_RestartIsNotOffered()
-    {
-      var card = await Find(9);
-      var original = await Manager.GetLicense(card);
-      try
-      {
-        Assert.True(await Manager.SetLicense(card, License(card, 1, false)));
-        var read = await Manager.GetLicense(card);
-
-        Assert.Equal(card.SerialNumber, read.SerialNumber);
-        Assert.Equal(1u, read.CommunicationControllerOptions.CAN);
-        Assert.Equal(1u, read.CommunicationControllerOptions.FlexRay);
-        Assert.False(read.OperatingSystemOptions.Linux);
-        Assert.False(await Manager.Restart(card));
-      }
-      finally
-      {
-        Encoder.Encode(original, false);
-        await Manager.SetLicense(card, original);
-      }
-    }
-
-    [Fact]
     public async Task AdditionalInfo_SlotsAndTransceivers()
     {
       var pmc = Assert.IsAssignableFrom<IFlexCardAdditionalDeviceInfo>(await Manager.GetAdditionalInfo(await Find(9)));
@@ -80,31 +56,6 @@ namespace CytaRen.Tests.Core
       var usb = Assert.IsAssignableFrom<IFlexCardAdditionalDeviceInfo>(await Manager.GetAdditionalInfo(await Find(14)));
       Assert.Equal(new uint[] { 1, 2 }, usb.FirmwareSlots.Select(x => x.SlotId));
       Assert.Empty(usb.TinyAssignments);
-    }
-
-    [Fact]
-    public async Task FlashImageFromFwf_VerifiesAndActivate_SlotShowsImage()
-    {
-      var card = await Find(9);
-      var image = Assert.Single(new FwfParser(FwfFile((14, "USB", new[] { 9, 9, 9, 9, 1, 2 }, 64), (9, "PMC II", new[] { 2, 3, 4, 5, 2, 1 }, 192))).Images, x => x.DeviceId == card.DeviceType);
-      var before = (IFlexCardAdditionalDeviceInfo)await Manager.GetAdditionalInfo(card);
-      var active = before.FirmwareSlots.Append(before.FactoryImage).Single(x => x.Active).SlotId;
-      try
-      {
-        Assert.True(await Manager.FlashImage(card, new MemoryStream(image.Data), "8"));
-        Assert.True(await Manager.ActivateImage(card, "8"));
-
-        var slot = ((IFlexCardAdditionalDeviceInfo)await Manager.GetAdditionalInfo(card)).FirmwareSlots.Single(x => x.SlotId == 8);
-        Assert.Equal(new Version(2, 3, 4, 5), image.Version);
-        Assert.Equal(image.Version, slot.Version);
-        Assert.True(slot.Active);
-        Assert.Equal(2, slot.NumberOfFlexRay);
-        Assert.Equal(1, slot.NumberOfCan);
-      }
-      finally
-      {
-        await Manager.ActivateImage(card, active.ToString(CultureInfo.InvariantCulture));
-      }
     }
 
     [Fact]

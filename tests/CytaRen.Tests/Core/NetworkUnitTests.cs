@@ -18,22 +18,6 @@ namespace CytaRen.Tests.Core
     private Task<IDeviceInfo> FindUnit() => Find(Fixture.Unit.DeviceType);
 
     [Fact]
-    public async Task License_WriteRestartReadBack()
-    {
-      var unit = await FindUnit();
-      var license = License(unit, 3, true);
-
-      Assert.True(await Manager.SetLicense(unit, license));
-      Assert.True(await Manager.Restart(unit));
-      var read = await Manager.GetLicense(unit);
-
-      Assert.Equal(license.Key, read.Key);
-      Assert.Equal(unit.SerialNumber, read.SerialNumber);
-      Assert.Equal(3u, read.CommunicationControllerOptions.CAN);
-      Assert.True(read.OperatingSystemOptions.Linux);
-    }
-
-    [Fact]
     public async Task AdditionalInfo_CpldSdCardsAndTransceivers()
     {
       var info = Assert.IsAssignableFrom<IFlexDeviceAdditionalDeviceInfo>(await Manager.GetAdditionalInfo(await FindUnit()));

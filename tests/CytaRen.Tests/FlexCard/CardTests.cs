@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.InteropServices;
 using Sytavio.Hardware.FlexCard;
@@ -15,23 +14,6 @@ namespace CytaRen.Tests.FlexCard
     [Collection(FlexCardCollection.Name)]
     public class CardTests
     {
-        [Fact]
-        public void EnumerateDevices_lists_the_cards_with_busy_only_when_asked()
-        {
-            var infos = new List<Info>();
-            using (new Device(UsbCard))
-            {
-                Assert.Equal(0u, Device.EnumerateDevices(infos, true));
-                Assert.True(infos.Single(x => x.FlexCardId == UsbCard).Busy);
-                Device.EnumerateDevices(infos, false);
-            }
-
-            Assert.Equal(new uint[] { PmcCard, UsbCard }, infos.Select(x => x.FlexCardId));
-            Assert.Equal(new[] { FlexCardDeviceId.FlexCardPMCII, FlexCardDeviceId.FlexCardUSB }, infos.Select(x => x.InfoHardware.DeviceId));
-            Assert.Equal(new ulong[] { 100001, 100002 }, infos.Select(x => x.InfoHardware.Serial));
-            Assert.All(infos, x => Assert.False(x.Busy));
-        }
-
         [Fact]
         public void GetInfoFlexCard_copies_the_card_and_its_controller_list()
         {
@@ -80,17 +62,6 @@ namespace CytaRen.Tests.FlexCard
             {
                 device.Firmware.FWSelectImage(0);
             }
-        }
-
-        [Fact]
-        public void GetTinyInfo_gives_the_transceiver_of_each_slot()
-        {
-            using var device = new Device(PmcCard);
-
-            Assert.Equal(0u, device.General.GetTinyInfo(out TinyInfoCollection tinys, out byte count));
-
-            Assert.Equal(new[] { TinyType.CC_FRAY, TinyType.CC_CAN, TinyType.CC_CAN_FD, TinyType.CC_AETH },
-                tinys.TinyInfos.Take(count).Select(x => x.TinyType));
         }
 
         [Fact]

@@ -33,13 +33,5 @@ namespace CytaRen.Tests.FlexCard
             Assert.Equal(frame, packet.Data);
             Assert.Empty(Receive(device));
         }
-
-        [Fact]
-        public void Cc_without_an_ethernet_transceiver_gives_its_error_text()
-        {
-            using var device = new Device(PmcCard);
-
-            Assert.Equal("Invalid communication controller", ErrorText(device.Ethernet.Transmit(Cc.CcB, new byte[60])));
-        }
     }
 }

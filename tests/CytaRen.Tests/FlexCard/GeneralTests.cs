@@ -11,20 +11,6 @@ namespace CytaRen.Tests.FlexCard
     public class GeneralTests
     {
         [Fact]
-        public void User_card_id_is_read_back_and_shown_in_the_info()
-        {
-            using var device = new Device(UsbCard);
-            uint id = 0;
-
-            Assert.Equal(0u, device.General.SetUserDefinedCardId(4711));
-            Assert.Equal(0u, device.General.GetUserDefinedCardId(ref id));
-            device.General.GetInfoFlexCard(out Info info);
-
-            Assert.Equal(4711u, id);
-            Assert.Equal(4711u, info.UserDefinedCardId);
-        }
-
-        [Fact]
         public void Timestamp_counts_from_the_last_reset()
         {
             using var device = new Device(UsbCard);

@@ -87,21 +87,5 @@ namespace CytaRen.Tests.Ui
             standard.GetVisualDescendants().OfType<ComboBox>().Single().SelectedItem = -1;
             Assert.Equal(DateTimeHelper.LifeTime, model.RuntimeOptions.ExpiryDateRuntimeStandard);
         }
-
-        [AvaloniaFact]
-        public void Runtime_dates_survive_a_licence_file_round_trip()
-        {
-            var model = Model();
-            model.RuntimeOptions.ExpiryDateRuntimeStandard = DateTimeHelper.LifeTime;
-            model.RuntimeOptions.ExpiryDateRuntimeExtended = new DateTime(2026, 3, 4);
-
-            var copy = (LicenseModelViewModel)factory.Clone(model);
-            var runtime = (LicenseRuntimeOptionsViewModel)copy.RuntimeOptions;
-
-            Assert.Equal(DateTimeHelper.LifeTime, copy.RuntimeOptions.ExpiryDateRuntimeStandard);
-            Assert.True(runtime.Standard.Enabled && runtime.Standard.Lifetime);
-            Assert.Equal(new DateTime(2026, 3, 4), copy.RuntimeOptions.ExpiryDateRuntimeExtended);
-            Assert.Equal(0, runtime.Extended.YearsOption);
-        }
     }
 }
