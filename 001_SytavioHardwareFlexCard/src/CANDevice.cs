@@ -68,9 +68,13 @@ namespace Sytavio.Hardware.FlexCard
             // This initial value is replaced by the out parameter of the native call.
             var cfgInternal = new CANBufCfgInternal();
 
-            // The native return code is not checked before the switch, so a failed read still goes
-            // through the type dispatch.
+            // A failed read returns its error code without a configuration.
             var ret = NativeMethods.fcbCANGetMessageBuffer(handle, cc, bufferNumber, out cfgInternal);
+            if (ret != 0)
+            {
+                cfg = null;
+                return ret;
+            }
             // The dispatch on the type reported by the hardware decides which concrete
             // configuration class is created.
             switch (cfgInternal.Type)
@@ -103,7 +107,7 @@ namespace Sytavio.Hardware.FlexCard
                     throw new InvalidOperationException(@"CANBufCfgType CANBufCfgTypeNone not supported");
             }
 
-            // The native status is returned only after a configuration object has been built.
+            // A successful read returns its status once a configuration object has been built.
             return ret;
         }
 

@@ -85,7 +85,10 @@ namespace Sytavio.Hardware.FlexCard
 
             InfoInternal firstInfo = Marshal.PtrToStructure(ptr, typeof(InfoInternal)) as InfoInternal? ?? new InfoInternal();
             Info info = new Info(firstInfo);
-            infos.Add(info);
+            if (IntPtr.Zero != ptr)
+            {
+                infos.Add(info);
+            }
 
             var next = firstInfo.Next;
 

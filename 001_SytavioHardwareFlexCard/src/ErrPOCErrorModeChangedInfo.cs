@@ -20,6 +20,6 @@ namespace Sytavio.Hardware.FlexCard
             State = (State) state;
         }
 
-        private State State { get; set; }
+        public State State { get; set; }
     }
 }

@@ -152,10 +152,12 @@ namespace Sytavio.Hardware.FlexCard
             if (data == IntPtr.Zero)
             {
                 Data = null;
+                return;
             }
             if (Convert.ToInt32(payloadLength) <= 0)
             {
                 Data = null;
+                return;
             }
             var inner = new ushort[payloadLength];
             var source = (ushort*) data;

@@ -89,7 +89,7 @@ namespace CytaRen.Tests.FlexCard
 
             Assert.Equal("Invalid message buffer", ErrorText(device.CAN.Transmit(Cc.Cc1, 60, new byte[8], true, false)));
             Assert.Equal("Invalid communication controller", ErrorText(device.CAN.MonitoringStart((Cc)2, false, CANMonitoringMode.CANMonitoringModeHardwareTimeStamp)));
-            Assert.Throws<InvalidOperationException>(() => device.CAN.GetMessageBuffer(Cc.Cc1, 60, out CANBufCfg unset));
+            Assert.Equal("Invalid message buffer", ErrorText(device.CAN.GetMessageBuffer(Cc.Cc1, 60, out CANBufCfg unset)));
         }
     }
 }
