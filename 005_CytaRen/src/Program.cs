@@ -7,6 +7,7 @@ using Avalonia.Themes.Fluent;
 using SYRAVEXDevice.Infos.Avalonia.Services;
 using GarveRen.Avalonia.Services;
 using CytaRen.Services;
+using Serilog;
 
 
 namespace CytaRen
@@ -35,9 +36,10 @@ namespace CytaRen
           .StartWithClassicDesktopLifetime(Array.Empty<string>());
 
       }
-      catch
+      catch (Exception exception)
       {
-        //ignore
+        Log.Fatal(exception, "The program ended on an error");
+        Environment.ExitCode = 1;
       }
     }
 

@@ -56,7 +56,7 @@ namespace SYRAVEX.Avalonia.ViewModels
             var companyLogoUri = new Uri("avares://SYRAVEX.Avalonia/assets/starLogo.png");
             if (AssetLoader.Exists(companyLogoUri))
             {
-                var companyLogoStream = AssetLoader.Open(companyLogoUri);
+                using var companyLogoStream = AssetLoader.Open(companyLogoUri);
                 // The logo is decoded to a height of 55 pixels, with the width scaled to keep its
                 // proportions.
                 CompanyLogo = Bitmap.DecodeToHeight(companyLogoStream, 55);

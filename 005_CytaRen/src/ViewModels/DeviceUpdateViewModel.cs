@@ -121,7 +121,7 @@ public partial class DeviceUpdateViewModel : ViewModelFileLoadingSupport, IClosi
           Locator.Current.GetService<INotificationManager>()!);
     }
 
-    AdditionalDeviceInfo = deviceManager.GetAdditionalInfo(deviceInfo);
+    AdditionalDeviceInfo = deviceManager?.GetAdditionalInfo(deviceInfo);
 
     this.WhenActivated(
       disposables =>
@@ -195,7 +195,8 @@ public partial class DeviceUpdateViewModel : ViewModelFileLoadingSupport, IClosi
       var notificationManager = Locator.Current.GetService<INotificationManager>()!;
       try
       {
-        var model = readerWriter.Read(File.OpenRead(loadedFileName));
+        using var stream = File.OpenRead(loadedFileName);
+        var model = readerWriter.Read(stream);
         // Only a license for this unit's serial number is accepted.
         if (model.SerialNumber != Serial)
         {

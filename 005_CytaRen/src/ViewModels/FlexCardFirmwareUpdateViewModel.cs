@@ -138,7 +138,7 @@ public partial class FlexCardFirmwareUpdateViewModel : ViewModelFileLoadingSuppo
         {
             var fwUpdateAndActiveSlot = await GetAdditonalDeviceInfoFromDevice();
             CurrentAdditionalDeviceInfo = fwUpdateAndActiveSlot;
-        }).Execute();
+        }).Execute().Subscribe();
 
         var validFwSelectedScheme = this.WhenAnyValue(x => x.SelectedFwfFirmware)
             .Select(vm => vm != null);
@@ -177,7 +177,8 @@ public partial class FlexCardFirmwareUpdateViewModel : ViewModelFileLoadingSuppo
                 // Refreshing can move SelectedSlot, which is why the slot was captured before the
                 // write.
                 await GetAdditonalDeviceInfoFromDevice();
-               
+                if (writeToDeviceResult)
+                {
                     var confirmationMessageAfterFlash =
                         $"Firmware update of slot {slotToUpdate} successfully completed.\n\n" +
                         "Writing/activating further target slots on the FlexCard is possible without a computer shut down,\n" +
@@ -196,7 +197,7 @@ public partial class FlexCardFirmwareUpdateViewModel : ViewModelFileLoadingSuppo
                     await dialgoService.ShowMessageBox("FlexCard Firmware update",
                         confirmationMessageAfterFlash_result,
                         MessageBoxButtons.Ok, MessageBoxIcon.Information);
-                
+                }
                 return writeToDeviceResult;
             }
             finally

@@ -36,6 +36,9 @@ namespace CytaRen.ViewModels
                     {
                         return deviceManager.FlashImage(deviceInfo, File.OpenRead(Filename), Location);
                     });
+                    // A failed flash keeps the file and target for another try.
+                    if (!result)
+                        return result;
                     // Only these two device types get the power-cycle notice, and only when the
                     // target location starts with "fpga".
                     if ((deviceInfo.DeviceType == FL3xType.Type14_Pro || deviceInfo.DeviceType == FL3xType.Type14x) && Location.StartsWith("fpga"))

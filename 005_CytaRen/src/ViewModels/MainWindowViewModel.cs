@@ -40,8 +40,10 @@ namespace CytaRen.ViewModels
             About = ReactiveCommand.CreateFromTask(async () =>
             {
                 // The icon and license are read again on each invocation.
-                Bitmap icon = new Bitmap(AssetLoader.Open(new Uri("avares://CytaRen/Assets/CytaRen.ico")));
-                String license = await new StreamReader(AssetLoader.Open(new Uri("avares://CytaRen/Assets/license.md"))).ReadToEndAsync();
+                using var iconStream = AssetLoader.Open(new Uri("avares://CytaRen/Assets/CytaRen.ico"));
+                Bitmap icon = new Bitmap(iconStream);
+                using var licenseReader = new StreamReader(AssetLoader.Open(new Uri("avares://CytaRen/Assets/license.md")));
+                String license = await licenseReader.ReadToEndAsync();
                 var model = new AboutViewModel("FL3X Update", typeof(MainWindowViewModel).Assembly.GetName().Version.ToString(), license, "© Copyright 2023 Example Devices GmbH. All Rights Reserved.");
                 model.ApplicationIcon = icon;
                 // Completes only when the handler registered by the view finishes.

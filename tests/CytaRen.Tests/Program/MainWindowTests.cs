@@ -1,3 +1,6 @@
+using System;
+using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using System.Net;
 using Avalonia.Controls;
@@ -33,6 +36,19 @@ namespace CytaRen.Tests.Program
             var texts = ListedTexts(window);
             Assert.Contains("FlexCard PMC II", texts);
             Assert.Contains("FlexCard USB", texts);
+        }
+
+        [Fact]
+        public void StartWithoutADisplayLogsTheErrorAndEndsWithExitCodeOne()
+        {
+            var start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "CytaRen.dll")) { RedirectStandardOutput = true };
+            start.Environment.Remove("DISPLAY");
+            using var program = Process.Start(start)!;
+            var output = program.StandardOutput.ReadToEnd();
+            program.WaitForExit();
+
+            Assert.Equal(1, program.ExitCode);
+            Assert.Contains("The program ended on an error", output);
         }
 
         [AvaloniaFact]

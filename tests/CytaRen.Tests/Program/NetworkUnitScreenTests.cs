@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using Avalonia.Headless.XUnit;
@@ -72,6 +73,36 @@ namespace CytaRen.Tests.Program
             {
                 unit.Unit.DeviceType = type;
             }
+        }
+
+        [AvaloniaFact]
+        public void FlashToAUnitThatNoLongerAnswersKeepsTheFileAndTellsNoSuccess()
+        {
+            var window = StartMainWindow();
+            ScanLoopback(window);
+            var firmware = View<FlexDeviceFirmwareUpdateView>(Open(window, unit.Unit.SerialNumber));
+            var image = Path.Combine(Path.GetTempPath(), "unit.s19");
+            File.WriteAllBytes(image, new byte[] { 1, 2, 3, 4 });
+            PickFile(firmware.ViewModel!, image);
+            Click(Find<Avalonia.Controls.Button>(firmware).First(x => x.Classes.Contains("LinkButton")));
+
+            bool? flashed = null;
+            firmware.ViewModel!.WriteFirmwareToHardware.Subscribe(x => flashed = x);
+
+            unit.Unit.Stop();
+            try
+            {
+                Click(ButtonNamed(firmware, "Write firmware"));
+                WaitFor(() => flashed != null);
+            }
+            finally
+            {
+                unit.Unit.Start();
+            }
+
+            Assert.False(flashed);
+            Assert.DoesNotContain(Notifications(window), x => x.Contains("Image was successfully flashed."));
+            Assert.Equal((image, "firmware"), (firmware.ViewModel.Filename, firmware.ViewModel.Location));
         }
     }
 }
