@@ -194,7 +194,7 @@
                  if (rc != 0) {
                      String errorText;
                      Device.GetErrorText(rc, out errorText);
-                     Logger.Error("Failed to open connection to device", deviceInfo.SerialNumber);
+                     Logger.Error("Failed to open connection to device {serial}", deviceInfo.SerialNumber);
                      throw new DeviceException(deviceInfo, "OpenInternal operation failed: " + errorText);
                  }
  

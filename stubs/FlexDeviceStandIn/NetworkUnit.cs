@@ -60,7 +60,8 @@ namespace FlexDeviceStandIn
       listener = new TcpListener(Address, Port);
       listener.Start();
       Port = ((IPEndPoint)listener.LocalEndpoint).Port;
-      _ = AcceptAsync(listener);
+      // On the pool, so the accept loop never waits for the caller's synchronization context.
+      _ = Task.Run(() => AcceptAsync(listener));
     }
 
     public void Stop() => listener?.Stop();

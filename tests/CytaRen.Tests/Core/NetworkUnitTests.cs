@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Net.Sockets;
 using System.Threading.Tasks;
 using CytaRen.Core;
 using Xunit;
@@ -27,6 +28,54 @@ namespace CytaRen.Tests.Core
       Assert.True(info.InternalSdCard);
       Assert.False(info.ExternalSdCard);
       Assert.Equal(new[] { "1 FlexRay", "2 CAN", "3 CAN", "4 CAN FD" }, info.TinyAssignments.Select(x => $"{x.Slot} {x.Name}"));
+    }
+
+    [Fact]
+    public async Task AdditionalInfo_ReplyInTwoSegmentsIsRead_ExtendedNackFails()
+    {
+      var split = await AdditionalInfoFrom(async (stream, request) =>
+      {
+        var reply = new FlexDeviceStandIn.NetworkUnit { CpldVersion1 = 7 }.Answer(request);
+        await stream.WriteAsync(reply.AsMemory(0, 5));
+        await Task.Delay(100);
+        await stream.WriteAsync(reply.AsMemory(5));
+      });
+      var extendedNack = await AdditionalInfoFrom(async (stream, request) =>
+      {
+        request[^1] = 0; // a broken trailer gets a nack with an error code
+        var reply = new FlexDeviceStandIn.NetworkUnit().Answer(request);
+        reply[5] |= 0xC0;
+        await stream.WriteAsync(reply);
+      });
+
+      Assert.Equal(7, Assert.IsAssignableFrom<IFlexDeviceAdditionalDeviceInfo>(split).CpldVersion1);
+      Assert.Null(extendedNack);
+    }
+
+    /// <summary>
+    /// Asks a unit at 127.0.0.5 for its additional info; the unit reads the request frame and answers with the given step.
+    /// </summary>
+    private async Task<IAdditionalDeviceInfo> AdditionalInfoFrom(Func<NetworkStream, byte[], Task> answer)
+    {
+      var listener = new TcpListener(IPAddress.Parse("127.0.0.5"), 1500);
+      listener.Start();
+      try
+      {
+        var unit = Task.Run(async () =>
+        {
+          using var client = await listener.AcceptTcpClientAsync();
+          var request = new byte[10];
+          await client.GetStream().ReadExactlyAsync(request);
+          await answer(client.GetStream(), request);
+        });
+        var info = await Manager.GetAdditionalInfo(new FlexDeviceDeviceInfo(IPAddress.Parse("127.0.0.5"), 23, "unit", 1));
+        await unit;
+        return info;
+      }
+      finally
+      {
+        listener.Stop();
+      }
     }
 
     [Theory]

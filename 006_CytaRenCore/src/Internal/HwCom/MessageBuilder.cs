@@ -90,12 +90,11 @@ namespace CytaRen.Core.Internal.HwCom
               // Check for message category and message code
               if ((messageCode & MsgCode) == message.MessageCode && messageCategory == message.MessageCategory)
               {
-                // The data is sliced from the start of the buffer, not from i, so only a frame
-                // that begins at index 0 gives correct data.
-                if ((messageCode & MsgAck) == MsgAck) // Ack
+                // The data is sliced from the start of the frame at i.
+                if ((messageCode & MsgFailureExtended) == MsgAck) // Ack
                 {
                   result = Sytavio.Hardware.Communications.ResultType.FcResOk;
-                  return bytes.Slice(PosMsgFirstData, message.ResponsePayloadSizeHint);
+                  return bytes.Slice(i + PosMsgFirstData, message.ResponsePayloadSizeHint);
                 }
 
                 if ((messageCode & MsgFailure) == MsgFailure) // Nack
@@ -113,7 +112,7 @@ namespace CytaRen.Core.Internal.HwCom
                   {
                     // A nack of exactly 12 bytes carries a big-endian error code that is cast
                     // directly to ResultType.
-                    result = (Sytavio.Hardware.Communications.ResultType)BinaryPrimitives.ReadUInt16BigEndian(bytes.Slice(PosMsgFirstData, 2));
+                    result = (Sytavio.Hardware.Communications.ResultType)BinaryPrimitives.ReadUInt16BigEndian(bytes.Slice(i + PosMsgFirstData, 2));
                   }
 
                   return Span<byte>.Empty;
@@ -121,8 +120,8 @@ namespace CytaRen.Core.Internal.HwCom
               }
               else
               {
-                // not the message we were looking for, skip and search for next header
-                i += length;
+                // not the message we were looking for, skip and search for next header (the loop adds the last one)
+                i += length - 1;
               }
             }
           }

@@ -53,14 +53,16 @@ namespace CytaRen.Core.Internal.HwCom
 
           // The reply buffer is sized to exactly one expected frame, 10 bytes plus the size hint.
           var response = new byte[message.ResponsePayloadSizeHint + MessageBuilder.MessageLengthHeaderAndTrailer];
-          // A single read is made. A reply split across TCP segments comes back short and is
-          // treated as an invalid frame. The stream's ReadTimeout applies to blocking reads only, so
-          // the read is cancelled after ReadTimeout: a peer that never answers gives no bytes.
+          // Reads go on until the frame is complete, so a reply split across TCP segments is whole.
+          // The stream's ReadTimeout applies to blocking reads only, so the reads are cancelled
+          // after ReadTimeout: a peer that never answers gives no bytes.
           using var readTimeout = new CancellationTokenSource(message.ReadTimeout);
-          int numBytesReceived;
+          int numBytesReceived = 0;
           try
           {
-            numBytesReceived = await stream.ReadAsync(response, 0, response.Length, readTimeout.Token);
+            int read;
+            while (numBytesReceived < response.Length && (read = await stream.ReadAsync(response, numBytesReceived, response.Length - numBytesReceived, readTimeout.Token)) > 0)
+              numBytesReceived += read;
           }
           catch (OperationCanceledException)
           {
