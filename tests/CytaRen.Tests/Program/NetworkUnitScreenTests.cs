@@ -55,13 +55,7 @@ namespace CytaRen.Tests.Program
             try
             {
                 var window = StartMainWindow();
-                ScanLoopback(window);
-                var firmware = View<FlexDeviceFirmwareUpdateView>(Open(window, unit.Unit.SerialNumber));
-                var image = Path.Combine(Path.GetTempPath(), "unit.fpga");
-                File.WriteAllBytes(image, new byte[] { 1, 2, 3, 4 });
-
-                PickFile(firmware.ViewModel!, image);
-                Click(Find<Avalonia.Controls.Button>(firmware).First(x => x.Classes.Contains("LinkButton")));
+                var firmware = LoadImage(window, "unit.fpga");
                 Assert.Contains("Target: fpga", Texts(firmware));
                 Click(ButtonNamed(firmware, "Write firmware"));
 
@@ -79,12 +73,7 @@ namespace CytaRen.Tests.Program
         public void FlashToAUnitThatNoLongerAnswersKeepsTheFileAndTellsNoSuccess()
         {
             var window = StartMainWindow();
-            ScanLoopback(window);
-            var firmware = View<FlexDeviceFirmwareUpdateView>(Open(window, unit.Unit.SerialNumber));
-            var image = Path.Combine(Path.GetTempPath(), "unit.s19");
-            File.WriteAllBytes(image, new byte[] { 1, 2, 3, 4 });
-            PickFile(firmware.ViewModel!, image);
-            Click(Find<Avalonia.Controls.Button>(firmware).First(x => x.Classes.Contains("LinkButton")));
+            var firmware = LoadImage(window, "unit.s19");
 
             bool? flashed = null;
             firmware.ViewModel!.WriteFirmwareToHardware.Subscribe(x => flashed = x);
@@ -102,7 +91,21 @@ namespace CytaRen.Tests.Program
 
             Assert.False(flashed);
             Assert.DoesNotContain(Notifications(window), x => x.Contains("Image was successfully flashed."));
-            Assert.Equal((image, "firmware"), (firmware.ViewModel.Filename, firmware.ViewModel.Location));
+            Assert.Equal((Path.Combine(Path.GetTempPath(), "unit.s19"), "firmware"), (firmware.ViewModel.Filename, firmware.ViewModel.Location));
+        }
+
+        /// <summary>
+        /// Scans for the unit, opens its screen and loads a 4-byte image file of the given name in its firmware view.
+        /// </summary>
+        private FlexDeviceFirmwareUpdateView LoadImage(MainWindow window, string fileName)
+        {
+            ScanLoopback(window);
+            var firmware = View<FlexDeviceFirmwareUpdateView>(Open(window, unit.Unit.SerialNumber));
+            var image = Path.Combine(Path.GetTempPath(), fileName);
+            File.WriteAllBytes(image, new byte[] { 1, 2, 3, 4 });
+            PickFile(firmware.ViewModel!, image);
+            Click(Find<Avalonia.Controls.Button>(firmware).First(x => x.Classes.Contains("LinkButton")));
+            return firmware;
         }
     }
 }
