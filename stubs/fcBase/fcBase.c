@@ -1,6 +1,6 @@
 /*
  * Stand-in for the fcBase card driver library (libfcBase.so), which the card API
- * (001_SytavioHardwareFlexCard) and the device core (006_CytaRenCore) call through P/Invoke.
+ * (Sytavio.Hardware.FlexCard) and the device core (CytaRen.Core) call through P/Invoke.
  * It exports the entry points both declare, with the struct layouts they declare, and keeps
  * simulated cards in memory for the life of the process.
  *
@@ -24,7 +24,7 @@
  * slots of type Ethernet or BroadR-Reach). Errors carry their type in bits 30-31 and their code
  * in the low 16 bits; fcGetErrorText describes them.
  *
- * Built by 001_SytavioHardwareFlexCard/Sytavio.Hardware.FlexCard.csproj:
+ * Built by Sytavio.Hardware.FlexCard/Sytavio.Hardware.FlexCard.csproj:
  *     cc -shared -fPIC -o libfcBase.so fcBase.c -pthread
  */
 #include <pthread.h>
