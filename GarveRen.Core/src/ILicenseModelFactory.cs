@@ -29,6 +29,6 @@ namespace GarveRen.Core
         /// Writes dictionary values into an existing model; the counterpart of
         /// FlattenLicenseOptions.
         /// </summary>
-        void MapDirectoryToLicenseModel(ILicenseModel licenseModel, IDictionary<string, string> dictionary);
+        void MapDictionaryToLicenseModel(ILicenseModel licenseModel, IDictionary<string, string> dictionary);
     }
 }

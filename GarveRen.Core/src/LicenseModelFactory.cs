@@ -207,21 +207,21 @@ namespace GarveRen.Core
             return dictionary;
         }
 
-        public void MapDirectoryToLicenseModel(ILicenseModel licenseModel, IDictionary<string, string> dictionary)
+        public void MapDictionaryToLicenseModel(ILicenseModel licenseModel, IDictionary<string, string> dictionary)
         {
             // Any value other than exactly "1" is read as false.
-            MapDirectoryToLicenseModel(dictionary, licenseModel.FirmwareOptions,
+            MapDictionaryToLicenseModel(dictionary, licenseModel.FirmwareOptions,
                 licenseFirmwareOptionsExpressions, x => x == "1");
             // A day count that does not parse as uint clears the date to null.
-            MapDirectoryToLicenseModel(dictionary, licenseModel.RuntimeOptions,
+            MapDictionaryToLicenseModel(dictionary, licenseModel.RuntimeOptions,
                 licenseFirmwareOptionsDateExpressions,
                 x => uint.TryParse(x, out uint days) ? DateTimeHelper.ConvertFromRuntimeDays(days) : (DateTime?) null);
-            MapDirectoryToLicenseModel(dictionary, licenseModel.OperatingSystemOptions,
+            MapDictionaryToLicenseModel(dictionary, licenseModel.OperatingSystemOptions,
                 licenseOperatingSystemOptionsExpressions, x => x == "1");
-            MapDirectoryToLicenseModel(dictionary, licenseModel.BusOptions,
+            MapDictionaryToLicenseModel(dictionary, licenseModel.BusOptions,
                 licenseBusOptionsExpressions, x => x == "1");
             // uint.Parse throws on a non-numeric count, unlike the date and flag converters.
-            MapDirectoryToLicenseModel(dictionary, licenseModel.CommunicationControllerOptions,
+            MapDictionaryToLicenseModel(dictionary, licenseModel.CommunicationControllerOptions,
                 licenseCommunicationControllerOptionsExpressions,
                 x => uint.Parse(x, CultureInfo.InvariantCulture));
         }
@@ -240,7 +240,7 @@ namespace GarveRen.Core
             }
         }
 
-        private static void MapDirectoryToLicenseModel<TModelOption, TValue>(IDictionary<string, string> dictionary,
+        private static void MapDictionaryToLicenseModel<TModelOption, TValue>(IDictionary<string, string> dictionary,
             TModelOption licenseModelOptions, IDictionary<string, Expression<Func<TModelOption, TValue>>> expressionsDictionary,
             Func<string, TValue> convert)
         {

@@ -143,7 +143,7 @@ namespace CytaRen.Tests.License
             Assert.False(flat.ContainsKey("FW_LOG"));
 
             var target = factory.Create(HardwareType.Unknown);
-            factory.MapDirectoryToLicenseModel(target, flat);
+            factory.MapDictionaryToLicenseModel(target, flat);
             AssertSameOptions(model, target);
             Assert.Equal(DateTimeHelper.LifeTime, target.RuntimeOptions.ExpiryDateRuntimeExtended);
         }
