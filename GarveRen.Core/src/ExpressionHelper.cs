@@ -10,10 +10,10 @@ namespace GarveRen.Core
     /// </summary>
     public static class ExpressionHelper
     {
-        public static void SetPropertyValue<T, TValue>(T target, Expression<Func<T, TValue>> memberLamda, TValue value)
+        public static void SetPropertyValue<T, TValue>(T target, Expression<Func<T, TValue>> memberSelector, TValue value)
         {
             // Any other kind of lambda body makes this method do nothing, with no exception.
-            if (memberLamda.Body is MemberExpression memberSelectorExpression)
+            if (memberSelector.Body is MemberExpression memberSelectorExpression)
             {
                 if (memberSelectorExpression.Member is PropertyInfo property)
                 {
@@ -22,9 +22,9 @@ namespace GarveRen.Core
             }
         }
 
-        public static TValue GetPropertyValue<T, TValue>(this T target, Expression<Func<T, TValue>> memberLamda)
+        public static TValue GetPropertyValue<T, TValue>(this T target, Expression<Func<T, TValue>> memberSelector)
         {
-            if (memberLamda.Body is MemberExpression memberSelectorExpression)
+            if (memberSelector.Body is MemberExpression memberSelectorExpression)
             {
                 if (memberSelectorExpression.Member is PropertyInfo property)
                 {

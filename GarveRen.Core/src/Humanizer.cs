@@ -20,9 +20,9 @@ namespace GarveRen.Core
 
             // subText collects the entries of the current group, separated by ", ". It is cleared
             // after each group so the next group starts empty.
-            void Print(bool result, string name)
+            void Print(bool enabled, string name)
             {
-                if(result)
+                if(enabled)
                 {
                     if(subText.Length > 0)
                     {

@@ -293,7 +293,7 @@ namespace GarveRen.Core
 
                 // shouldSet drops false flags, zero counts and null dates, so only non-default
                 // values are written.
-                var temporaryListOfExpressions = expressionsDictionary.Where(x => shouldSet(ExpressionHelper.GetPropertyValue(licenseModelOptions, x.Value)))
+                var newFeatures = expressionsDictionary.Where(x => shouldSet(ExpressionHelper.GetPropertyValue(licenseModelOptions, x.Value)))
                     .Select(x => new feature
                     {
                         name = x.Key,
@@ -302,11 +302,11 @@ namespace GarveRen.Core
 
                 if (licenseOptions.feature != null)
                 {
-                    licenseOptions.feature = licenseOptions.feature.Concat(temporaryListOfExpressions).ToArray();
+                    licenseOptions.feature = licenseOptions.feature.Concat(newFeatures).ToArray();
                 }
                 else
                 {
-                    licenseOptions.feature = temporaryListOfExpressions.ToArray();
+                    licenseOptions.feature = newFeatures.ToArray();
                 }
 
                 if (licenseOptions.feature.Length == 0 && !skipEmptyCheck)

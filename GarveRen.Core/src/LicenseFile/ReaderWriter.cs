@@ -156,11 +156,11 @@ namespace GarveRen.Core.LicenseFile
                 {
                     // A null resolver stops the schema set from fetching external includes or
                     // imports.
-                    var schemaset = new XmlSchemaSet { XmlResolver = null };
-                    schemaset.Add(XmlSchema.Read(reader, default));
+                    var schemaSet = new XmlSchemaSet { XmlResolver = null };
+                    schemaSet.Add(XmlSchema.Read(reader, default));
                     // Compiling here surfaces schema errors once, before any licence is read.
-                    schemaset.Compile();
-                    return schemaset;
+                    schemaSet.Compile();
+                    return schemaSet;
                 }
             }
             catch (Exception e)
