@@ -19,16 +19,16 @@ namespace GarveRen.Avalonia
         public HardwareTypeConverter()
         {
             // The mapping service must be registered with Splat before this converter is created.
-            var hwLibrary = Locator.Current.GetService<IHardwareInfoMapping>();
+            var hardwareInfoMapping = Locator.Current.GetService<IHardwareInfoMapping>();
 
             // Unknown gets a fixed name and description because it is not expected among the
             // supported types.
             hardwareTypeToName[HardwareType.Unknown] = "Generic";
             hardwareTypeAdditionalInfo[HardwareType.Unknown] = "Allows to set all options";
 
-            foreach (var hwType in hwLibrary.GetSupportedHardwareTypes())
+            foreach (var hwType in hardwareInfoMapping.GetSupportedHardwareTypes())
             {
-                var hwInfo = hwLibrary.GetHardwareInfo(hwType);
+                var hwInfo = hardwareInfoMapping.GetHardwareInfo(hwType);
                 if (hwInfo != null)
                 {
                     hardwareTypeToName[hwType] = hwInfo.DisplayName;

@@ -16,9 +16,9 @@ namespace GarveRen.Avalonia
             {
                 // A bool parameter is forwarded as the second Humanizer flag; any other parameter,
                 // or none, means false.
-                if (parameter is bool value1)
+                if (parameter is bool onlyRuntimeOptions)
                 {
-                    return Humanizer.HumanizeOptions(value as ILicenseModel, value1);
+                    return Humanizer.HumanizeOptions(value as ILicenseModel, onlyRuntimeOptions);
                 }
                 else
                 {

@@ -10,23 +10,23 @@ namespace GarveRen.Avalonia
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
             // -1 means lifetime; 0 and 1 get fixed text; larger values read as "+3 years" for 3.
-            if (value != null && value is int date)
+            if (value != null && value is int years)
             {
-                if (date == -1)
+                if (years == -1)
                 {
                     return "Lifetime";
                 }
-                if (date == 0)
+                if (years == 0)
                 {
                     return "+0 year";
                 }
-                else if (date == 1)
+                else if (years == 1)
                 {
                     return "+1 year";
                 }
-                else if (date > 0)
+                else if (years > 0)
                 {
-                    return $"+{date} years";
+                    return $"+{years} years";
                 }
                 else
                 {
