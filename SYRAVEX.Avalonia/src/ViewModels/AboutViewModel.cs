@@ -65,7 +65,7 @@ namespace SYRAVEX.Avalonia.ViewModels
             CloseButtonVisible = true;
         }
 
-        public ReactiveUI.ReactiveCommand<string, Unit> VisitLink { get; }
+        public ReactiveCommand<string, Unit> VisitLink { get; }
 
         [Reactive]
         public partial ReactiveCommand<Unit, Unit>? Close { get; set; }

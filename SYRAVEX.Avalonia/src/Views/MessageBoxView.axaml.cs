@@ -19,7 +19,6 @@ using Avalonia.Platform;
 using Avalonia.Rendering;
 using Avalonia.VisualTree;
 using Avalonia.Styling;
-using Avalonia.Controls.Shapes;
 using Avalonia.Media;
 using System;
 using SYRAVEX.Avalonia.ViewModels;
