@@ -65,11 +65,8 @@ namespace Sytavio.Hardware.FlexCard
         /// <returns>Returns an errorcode or FC_SUCCESS</returns>
         public uint GetMessageBuffer(Cc cc, uint bufferNumber, out CANBufCfg cfg)
         {
-            // This initial value is replaced by the out parameter of the native call.
-            var cfgInternal = new CANBufCfgInternal();
-
             // A failed read returns its error code without a configuration.
-            var ret = NativeMethods.fcbCANGetMessageBuffer(handle, cc, bufferNumber, out cfgInternal);
+            var ret = NativeMethods.fcbCANGetMessageBuffer(handle, cc, bufferNumber, out var cfgInternal);
             if (ret != 0)
             {
                 cfg = null;

@@ -30,9 +30,8 @@ namespace Sytavio.Hardware.FlexCard
             RemoteFrame = Bitfield.GetValue(packetInternal.Bf2, 13);
             MessageLost = Bitfield.GetValue(packetInternal.Bf2, 14);
             Cc = packetInternal.CC;
-            Data = new byte[8];
             // The payload is the native 64-bit data field split into 8 bytes in machine byte
-            // order. This array replaces the one allocated on the line before.
+            // order.
             Data = BitConverter.GetBytes(packetInternal.Data);
         }
 

@@ -16,8 +16,7 @@ namespace Sytavio.Hardware.FlexCard
         /// </summary>
         internal ErrPOCErrorModeChangedInfo(ulong additionalInfoUnion)
         {
-            int state = Convert.ToInt32(additionalInfoUnion & 0xFFFF);
-            State = (State) state;
+            State = (State)Convert.ToInt32(additionalInfoUnion & 0xFFFF);
         }
 
         public State State { get; set; }

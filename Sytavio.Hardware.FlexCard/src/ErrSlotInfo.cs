@@ -19,8 +19,7 @@ namespace Sytavio.Hardware.FlexCard
         internal ErrSlotInfo(ulong additionalInfoUnion)
         {
             // Convert.ToInt32 throws OverflowException if the low word is 0x80000000 or above.
-            int channel = Convert.ToInt32(additionalInfoUnion & 0xFFFFFFFF);
-            Channel = (Channel) channel;
+            Channel = (Channel)Convert.ToInt32(additionalInfoUnion & 0xFFFFFFFF);
             SlotCount = Convert.ToUInt32((additionalInfoUnion & 0xFFFFFFFF00000000) >> 32);
         }
 

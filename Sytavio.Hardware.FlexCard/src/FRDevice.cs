@@ -363,8 +363,7 @@ namespace Sytavio.Hardware.FlexCard
         {
             // The size is the element count of data, not a byte count. A null array throws here
             // before the driver is called.
-            uint size = Convert.ToUInt32(data.Length);
-            return NativeMethods.fcbFRSetSoftwareAcceptanceFilter(handle, cc, channel, data, size);
+            return NativeMethods.fcbFRSetSoftwareAcceptanceFilter(handle, cc, channel, data, Convert.ToUInt32(data.Length));
         }        
 
         /// <summary>
