@@ -28,7 +28,7 @@ namespace Sytavio.Hardware.FlexCard
         /// </summary>
         internal ErrSyncFramesInfo(ulong additionalInfoUnion)
         {
-            SyncFramesEvenA = Convert.ToUInt32((additionalInfoUnion & 0xF));
+            SyncFramesEvenA = Convert.ToUInt32(additionalInfoUnion & 0xF);
             SyncFramesEvenB = Convert.ToUInt32((additionalInfoUnion & 0xF0) >> 4);
             SyncFramesOddA = Convert.ToUInt32((additionalInfoUnion & 0xF00) >> 8);
             SyncFramesOddB = Convert.ToUInt32((additionalInfoUnion & 0xF000) >> 12);

@@ -154,7 +154,7 @@ namespace Sytavio.Hardware.FlexCard
                 Data = null;
                 return;
             }
-            if (Convert.ToInt32(payloadLength) <= 0)
+            if (payloadLength == 0)
             {
                 Data = null;
                 return;

@@ -15,7 +15,7 @@ namespace Sytavio.Hardware.FlexCard
         /// Initializes a new instance of the <see cref="GeneralDevice"/> class.
         /// </summary>
         /// <param name="handle">The handle.</param>
-        public GeneralDevice(System.IntPtr handle)
+        public GeneralDevice(IntPtr handle)
         {
             this.handle = handle;
         }
@@ -45,9 +45,8 @@ namespace Sytavio.Hardware.FlexCard
 
             // The native struct is copied into managed memory before the free below. Reversing
             // that order would read released memory.
-            var info = Marshal.PtrToStructure(allocatedMem, typeof(InfoInternal)) is InfoInternal
-                ? (InfoInternal)Marshal.PtrToStructure(allocatedMem, typeof(InfoInternal))
-                : new InfoInternal();
+            var info = Marshal.PtrToStructure(allocatedMem, typeof(InfoInternal)) as InfoInternal?
+                ?? new InfoInternal();
 
             infoHwSw = new Info(info);
 
@@ -268,6 +267,6 @@ namespace Sytavio.Hardware.FlexCard
         /// <summary>
         /// Handle of the Device
         /// </summary>
-        private readonly System.IntPtr handle;
+        private readonly IntPtr handle;
     }
 }
