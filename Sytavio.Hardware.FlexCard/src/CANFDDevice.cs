@@ -34,8 +34,8 @@ namespace Sytavio.Hardware.FlexCard
         {
             // The public configuration, including both bit time objects, is converted to the
             // native layout before the call.
-            var canCcConfigInternalFD = new CANFDCcConfigInternal(cfg);
-            return NativeMethods.fcbCANFDSetCcConfiguration(_handle, cc, canCcConfigInternalFD);
+            var cfgInternal = new CANFDCcConfigInternal(cfg);
+            return NativeMethods.fcbCANFDSetCcConfiguration(_handle, cc, cfgInternal);
         }
 
         /// <summary>

@@ -16,7 +16,7 @@ namespace Sytavio.Hardware.FlexCard
         private readonly TerminationDevice terminationDevice;
         private readonly FirmwareDevice firmwareDevice;
         private readonly CANFDDevice canFdDevice;
-        private readonly EthernetDevice ethernet;
+        private readonly EthernetDevice ethernetDevice;
 
         private IntPtr handle;
         private bool disposed;
@@ -39,7 +39,7 @@ namespace Sytavio.Hardware.FlexCard
             canFdDevice = new CANFDDevice(handle);
             terminationDevice = new TerminationDevice(handle);
             firmwareDevice = new FirmwareDevice(handle);
-            ethernet = new EthernetDevice(handle);
+            ethernetDevice = new EthernetDevice(handle);
         }
 
         ~Device()
@@ -55,7 +55,7 @@ namespace Sytavio.Hardware.FlexCard
 
         public ICANFD CANFD => canFdDevice;
 
-        public IEthernet Ethernet => ethernet;
+        public IEthernet Ethernet => ethernetDevice;
 
         public IGeneral General => generalDevice;
 
@@ -77,15 +77,15 @@ namespace Sytavio.Hardware.FlexCard
                 infos = new List<Info>();
             }
 
-            IntPtr ptr = IntPtr.Zero;
+            IntPtr head = IntPtr.Zero;
 
             infos.Clear();
 
-            uint result = NativeMethods.GetEnumFlexCardsV3(ref ptr, getBusy);
+            uint result = NativeMethods.GetEnumFlexCardsV3(ref head, getBusy);
 
-            InfoInternal firstInfo = Marshal.PtrToStructure(ptr, typeof(InfoInternal)) as InfoInternal? ?? new InfoInternal();
+            InfoInternal firstInfo = Marshal.PtrToStructure(head, typeof(InfoInternal)) as InfoInternal? ?? new InfoInternal();
             Info info = new Info(firstInfo);
-            if (IntPtr.Zero != ptr)
+            if (IntPtr.Zero != head)
             {
                 infos.Add(info);
             }
@@ -102,7 +102,7 @@ namespace Sytavio.Hardware.FlexCard
 
             // Frees the whole native list once through the head pointer, so it must come after
             // every entry has been copied into managed Info objects.
-            NativeMethods.fcFreeMemory(MemoryType.MemoryTypeInfoHwSw, ptr);
+            NativeMethods.fcFreeMemory(MemoryType.MemoryTypeInfoHwSw, head);
 
             return result;
         }
@@ -136,16 +136,16 @@ namespace Sytavio.Hardware.FlexCard
             GC.SuppressFinalize(this);
         }
 
-        internal uint ReceiveRawPackets(ref IntPtr ptr)
+        internal uint ReceiveRawPackets(ref IntPtr packets)
         {
             // The caller must return a received buffer through FreeRawPackets.
-            ptr = IntPtr.Zero;
-            return NativeMethods.fcbReceive(handle, ref ptr);
+            packets = IntPtr.Zero;
+            return NativeMethods.fcbReceive(handle, ref packets);
         }
 
-        internal uint FreeRawPackets(IntPtr ptr)
+        internal uint FreeRawPackets(IntPtr packets)
         {
-            return NativeMethods.fcFreeMemory(MemoryType.MemoryTypePacket, ptr);
+            return NativeMethods.fcFreeMemory(MemoryType.MemoryTypePacket, packets);
         }
 
         private string GetErrorText(uint error)

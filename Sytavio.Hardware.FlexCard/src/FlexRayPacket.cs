@@ -159,13 +159,13 @@ namespace Sytavio.Hardware.FlexCard
                 Data = null;
                 return;
             }
-            var inner = new ushort[payloadLength];
+            var words = new ushort[payloadLength];
             var source = (ushort*) data;
             for (var i = 0; i < payloadLength; i++)
             {
-                inner[i] = *source++;
+                words[i] = *source++;
             }
-            Data = inner;
+            Data = words;
         }
     }
 }

@@ -24,7 +24,7 @@ namespace Sytavio.Hardware.FlexCard
             this.SupportedCCs = info.SupportedCCs;
             this.LicensedCCs = info.LicensedCCs;
             this.UseableCCs = info.UseableCCs;
-            this.ListVersionCC = GetList(info.VersionCC);
+            this.ListVersionCC = GetVersionCCList(info.VersionCC);
             // Only a raw value of exactly 1 gives true. Any other nonzero value gives false.
             this.FullCommunicationControllerAccess = info.FullCommunicationControllerAccess == 1;
         }
@@ -109,24 +109,24 @@ namespace Sytavio.Hardware.FlexCard
         #region private members
 
         /// <summary>
-        /// Gets the list.
+        /// Gets the list of CC versions.
         /// </summary>
-        /// <param name="versionCCInternal">The version CC internal.</param>
+        /// <param name="next">The first native VersionCC node.</param>
         /// <returns>List of VersionCC.</returns>
-        private static List<VersionCC> GetList(IntPtr versionCCInternal)
+        private static List<VersionCC> GetVersionCCList(IntPtr next)
         {
             var versionCCList = new List<VersionCC>();
             
             // Walks a native singly linked list until Next is zero. Each node is copied before
             // moving on, and there is no guard against a cycle.
-            while (IntPtr.Zero != versionCCInternal)
+            while (IntPtr.Zero != next)
             {
                 // Each node is read directly from driver memory, so the list must be walked while
                 // that memory is still valid, before it is freed.
-                var versionCC = (VersionCCInternal)Marshal.PtrToStructure(versionCCInternal, typeof(VersionCCInternal));
+                var versionCC = (VersionCCInternal)Marshal.PtrToStructure(next, typeof(VersionCCInternal));
                 versionCCList.Add(new VersionCC(versionCC));
 
-                versionCCInternal = versionCC.Next;
+                next = versionCC.Next;
             }
             
             return versionCCList;
