@@ -10,7 +10,7 @@ namespace CytaRen.Core.Internal.HwCom
   /// </summary>
   public class GetHwConfigRequest : Message<HwConfig>
   {
-    public GetHwConfigRequest() : base(HwCom.MessageCategory.HwInfo, HwCom.MessageCode.Gethwconfig, 19)
+    public GetHwConfigRequest() : base(HwCom.MessageCategory.HwInfo, HwCom.MessageCode.GetHwConfig, 19)
     {
     }
 

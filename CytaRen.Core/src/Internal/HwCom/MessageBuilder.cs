@@ -26,7 +26,7 @@ namespace CytaRen.Core.Internal.HwCom
     /// <summary>
     /// The low six bits hold the code. The bit 0x40 marks an ack and the bit 0x80 marks a failure.
     /// </summary>
-    private const byte MsgCode = 0x3f;
+    private const byte MsgCodeMask = 0x3f;
     private const byte MsgAck = 0x40;
     private const byte MsgFailure = 0x80;
     private const byte MsgFailureExtended = 0xC0;
@@ -88,7 +88,7 @@ namespace CytaRen.Core.Internal.HwCom
 
               // es prueft auf Req: 3f, Ack: 40, Nack: 80, NackEx: c0
               // Check for message category and message code
-              if ((messageCode & MsgCode) == message.MessageCode && messageCategory == message.MessageCategory)
+              if ((messageCode & MsgCodeMask) == message.MessageCode && messageCategory == message.MessageCategory)
               {
                 // The data is sliced from the start of the frame at i.
                 if ((messageCode & MsgFailureExtended) == MsgAck) // Ack
@@ -100,11 +100,11 @@ namespace CytaRen.Core.Internal.HwCom
                 if ((messageCode & MsgFailure) == MsgFailure) // Nack
                 {
                   // A nack with no error code reports Ok but still returns empty data.
-                  if (length < (HwcomMessageHeaderLength + HwcomMessageTrailerLength + 2)) // 2: ErrorCode
+                  if (length < (MessageLengthHeaderAndTrailer + 2)) // 2: ErrorCode
                   {
                     result = Sytavio.Hardware.Communications.ResultType.FcResOk;
                   }
-                  else if (length > (HwcomMessageHeaderLength + HwcomMessageTrailerLength + 2)) // 2: ErrorCode
+                  else if (length > (MessageLengthHeaderAndTrailer + 2)) // 2: ErrorCode
                   {
                     result = Sytavio.Hardware.Communications.ResultType.FcResInvalidFrame;
                   }

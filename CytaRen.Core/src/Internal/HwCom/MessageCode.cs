@@ -20,7 +20,7 @@ namespace CytaRen.Core.Internal.HwCom
     /// The name says NIC configuration, but the comment describes formatting. The code value alone
     /// is what the device reads.
     /// </summary>
-    internal const byte SetNicCongig = 0x0D; // Request to format HW file system
+    internal const byte SetNicConfig = 0x0D; // Request to format HW file system
     internal const byte GetDeviceName = 0x0E; // Request to get the Flexgate alias chosen by the user for the identification of the Flexgate
     internal const byte SetDeviceName = 0x0F; // Request to set the Flexgate alias chosen by the user for the identification of the Flexgate
     internal const byte GetWakeupSleepConfig = 0x10; // Request to get wakeup settings for CAN and FlexRay
@@ -39,7 +39,7 @@ namespace CytaRen.Core.Internal.HwCom
     internal const byte Erase = 16; // Erase a Firmware or Fpga flash area
 
     // Message Category: HwInfo
-    internal const byte Gethwconfig = 0x01; // Request for overall general hardware parameters (versions, ids,...)
+    internal const byte GetHwConfig = 0x01; // Request for overall general hardware parameters (versions, ids,...)
     /// <summary>
     /// The reply holds 24 data bytes. ReadLicenseKeyRequest decodes it.
     /// </summary>
