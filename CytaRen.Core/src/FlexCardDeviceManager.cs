@@ -38,8 +38,7 @@
                  Device.EnumerateDevices(infos, true);
                  // Entries with device id 0 are dropped. The id doubles as both the type number
                  // and the display name.
-                 var devices = infos.Where(x => x.InfoHardware.DeviceId != 0).Select(x => new FlexCardDeviceInfo(x.FlexCardId, Convert.ToInt32(x.InfoHardware.DeviceId), x.InfoHardware.DeviceId.ToString(), x.InfoHardware.Serial, x.Busy));
-                 return devices;
+                 return infos.Where(x => x.InfoHardware.DeviceId != 0).Select(x => new FlexCardDeviceInfo(x.FlexCardId, Convert.ToInt32(x.InfoHardware.DeviceId), x.InfoHardware.DeviceId.ToString(), x.InfoHardware.Serial, x.Busy));
              });
          }
          public Task<ILicenseModel> GetLicense(IDeviceInfo deviceInfo) {
@@ -105,10 +104,10 @@
                      List<ITinyInfo> tinyInfos = new List<ITinyInfo>();
                      // Transceiver entries are listed only when the query succeeds and the type
                      // allows assignments.
-                     if (device.General.GetTinyInfo(out TinyInfoCollection pTinyInfoCollection, out byte numberOfTinys) == 0 && numberOfTinyAssignments > 0) {
+                     if (device.General.GetTinyInfo(out TinyInfoCollection tinyInfoCollection, out byte numberOfTinys) == 0 && numberOfTinyAssignments > 0) {
                         for (int i = 0; i < numberOfTinys; i++) {
                             // Transceiver positions are numbered from 1.
-                            tinyInfos.Add(CreateTinyInfo(i + 1, pTinyInfoCollection.TinyInfos[i].TinyType));
+                            tinyInfos.Add(CreateTinyInfo(i + 1, tinyInfoCollection.TinyInfos[i].TinyType));
                          }
                      }
  
@@ -242,7 +241,7 @@
                      // The stream must be seekable; it is rewound so verification rereads the same
                      // image.
                      binary.Position = 0;
-                     uint[] data = new uint[16];
+                     uint[] readBackBlock = new uint[16];
                      for (UInt32 address = 0; address < binary.Length; address += 64) {
                          int readBytes = await binary.ReadAsync(data8BitsArray, 0, 64).ConfigureAwait(false);
                          if (readBytes != 64) {
@@ -253,15 +252,15 @@
  
                          // Verification reads back every block, including the skipped ones, and
                          // compares each with the file contents.
-                         rc = NativeMethods.fcbReconfigureReadV3(flexCardHandle, address, data, index);
+                         rc = NativeMethods.fcbReconfigureReadV3(flexCardHandle, address, readBackBlock, index);
                          if (rc != 0) {
                              String errorText;
                              Device.GetErrorText(rc, out errorText);
                              Logger.Error("fcbReconfigureReadV3 operation failed: ErrorCode: {errorCode} " + errorText, rc);
                              throw new DeviceException(deviceInfo, "fcbReconfigureReadV3 operation failed: " + errorText);
                          }
-                         if (!data.SequenceEqual(data32BitsArray)) {
-                             Logger.Error("Error checking firmware image Current: {current} Expected: {expected}", string.Join(" ", data.Select(x => x.ToString("X8"))), string.Join(" ", data32BitsArray.Select(x => x.ToString("X8"))));
+                         if (!readBackBlock.SequenceEqual(data32BitsArray)) {
+                             Logger.Error("Error checking firmware image Current: {current} Expected: {expected}", string.Join(" ", readBackBlock.Select(x => x.ToString("X8"))), string.Join(" ", data32BitsArray.Select(x => x.ToString("X8"))));
                              throw new DeviceException(deviceInfo, "Error checking firmware image");
                          }
                      }

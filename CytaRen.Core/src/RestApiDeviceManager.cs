@@ -70,7 +70,7 @@ namespace CytaRen.Core
 
             // One device reachable at several addresses would be added more than once; duplicates
             // by serial number are dropped here.
-            return deviceInfos.Cast<IDeviceInfo>()
+            return deviceInfos
                               .Distinct(new DeviceInfoComparerBySerialNumber());
         }
 
@@ -86,7 +86,7 @@ namespace CytaRen.Core
                 var result = await HttpClient.GetStringAsync(url).ConfigureAwait(false);
                 // A null body or missing "type" object throws here and falls into the general
                 // catch, which logs a warning.
-                var info   = JsonConvert.DeserializeObject<deviceInfo>(result);
+                var info   = JsonConvert.DeserializeObject<DeviceInfoResponse>(result);
 
                 // Maps reported model codes 35–40 to internal device types 41–46; any other code
                 // yields 0 and the device is ignored.
@@ -191,13 +191,13 @@ namespace CytaRen.Core
         /// Lower-case property names match the JSON fields "serial" and "type" {"code","name"}
         /// returned by the device.
         /// </summary>
-        private class deviceInfo
+        private class DeviceInfoResponse
         {
             public ulong serial { get; set; }
-            public type  type   { get; set; }
+            public DeviceTypeResponse type { get; set; }
         }
 
-        private class type
+        private class DeviceTypeResponse
         {
             public int    code { get; set; }
             public string name { get; set; }
