@@ -25,14 +25,11 @@ public partial class FlexCardFirmwareUpdateViewModel : ViewModelFileLoadingSuppo
 {
     private readonly IDeviceInfo deviceInfo;
     private readonly IDeviceManager deviceManager;
-    private readonly IDialogService dialgoService;
+    private readonly IDialogService dialogService;
     private readonly INotificationManager notificationManager;
 
     public ReactiveCommand<Unit, bool> WriteFirmwareToHardware { get; set; }
     public ReactiveCommand<Unit, bool> ActivateSelectedImage { get; }
-
-    private readonly uint minFwfSlotValue = 0;
-    private readonly uint maxFwfSlotValue;
 
     [Reactive] public partial IEnumerable<FwfImageInfo> FwfImageInfos { get; set; }
 
@@ -50,11 +47,11 @@ public partial class FlexCardFirmwareUpdateViewModel : ViewModelFileLoadingSuppo
     public uint MaximumSlot => maximumSlotHelper?.Value ?? 0;
 
     public FlexCardFirmwareUpdateViewModel(IDeviceInfo deviceInfo, IDeviceManager deviceManager,
-        Action<bool> blockInput, IDialogService dialgoService, INotificationManager notificationManager)
+        Action<bool> blockInput, IDialogService dialogService, INotificationManager notificationManager)
     {
         this.deviceInfo = deviceInfo;
         this.deviceManager = deviceManager;
-        this.dialgoService = dialgoService;
+        this.dialogService = dialogService;
         this.notificationManager = notificationManager;
 
         // Populate firmware slots if info is loaded
@@ -87,7 +84,7 @@ public partial class FlexCardFirmwareUpdateViewModel : ViewModelFileLoadingSuppo
         });
         // Activation is allowed only for a selected slot that is inactive, holds an image and has
         // an id above zero.
-        var validActivationMeaintained =
+        var canActivate =
             this.WhenAnyValue(x => x.SelectedFirmwareSlot).Select(x => x is { Active: false, IsEmpty: false, SlotId: > 0 });
 
 
@@ -103,8 +100,8 @@ public partial class FlexCardFirmwareUpdateViewModel : ViewModelFileLoadingSuppo
             // CurrentAdditionalDeviceInfo, so the newly active slot is reselected and activation
             // is disabled for it.
             await Task.Delay(TimeSpan.FromSeconds(1));
-            await GetAdditonalDeviceInfoFromDevice();
-            await GetAdditonalDeviceInfoFromDevice();
+            await GetAdditionalDeviceInfoFromDevice();
+            await GetAdditionalDeviceInfoFromDevice();
 
             blockInput(false);
 
@@ -113,17 +110,17 @@ public partial class FlexCardFirmwareUpdateViewModel : ViewModelFileLoadingSuppo
                 var messageDuringReset =
                     $"A FlexCard FW-Image was activated.\n\n" +
                     $"Changes will take effect after a complete shut down of the computer (A restart is NOT sufficient!).";
-                var messageDuringReset_new =
+                var messageAfterReinsert =
                     $"A FlexCard FW-Image was activated.\n\n" +
                     $"Changes will take effect after reinserting the FlexCard.";
                 // Device type 9 needs a full shutdown; every other type needs the card reinserted.
-                var MessageForActivationBox_new = deviceInfo.DeviceType == 9 ? messageDuringReset : messageDuringReset_new;
-                await dialgoService.ShowMessageBox("FlexCard Firmware", MessageForActivationBox_new,
+                var activationMessage = deviceInfo.DeviceType == 9 ? messageDuringReset : messageAfterReinsert;
+                await dialogService.ShowMessageBox("FlexCard Firmware", activationMessage,
                     MessageBoxButtons.Ok, MessageBoxIcon.Information);
             }
 
             return activated;
-        }, validActivationMeaintained, RxApp.MainThreadScheduler);
+        }, canActivate, RxApp.MainThreadScheduler);
 
         // This command has no finally, so input is released here when activation throws; handling
         // ThrownExceptions also keeps ReactiveUI from passing the error to its default handler.
@@ -136,11 +133,10 @@ public partial class FlexCardFirmwareUpdateViewModel : ViewModelFileLoadingSuppo
 
         ReactiveCommand.CreateFromTask(async () =>
         {
-            var fwUpdateAndActiveSlot = await GetAdditonalDeviceInfoFromDevice();
-            CurrentAdditionalDeviceInfo = fwUpdateAndActiveSlot;
+            CurrentAdditionalDeviceInfo = await GetAdditionalDeviceInfoFromDevice();
         }).Execute().Subscribe();
 
-        var validFwSelectedScheme = this.WhenAnyValue(x => x.SelectedFwfFirmware)
+        var isFirmwareSelected = this.WhenAnyValue(x => x.SelectedFwfFirmware)
             .Select(vm => vm != null);
 
         WriteFirmwareToHardware = ReactiveCommand.CreateFromTask(async () =>
@@ -157,7 +153,7 @@ public partial class FlexCardFirmwareUpdateViewModel : ViewModelFileLoadingSuppo
                     "will not be recognized by your computer anymore and a further update will not be possible.\n\n\n" +
                     "Proceed with the firmware update now?";
 
-                var updateConfirmation = await dialgoService.ShowMessageBox("FlexCard Firmware Update", warning,
+                var updateConfirmation = await dialogService.ShowMessageBox("FlexCard Firmware Update", warning,
                     MessageBoxButtons.OkCancel,
                     MessageBoxIcon.Warning);
                 if (updateConfirmation == MessageBoxResult.Cancel)
@@ -176,7 +172,7 @@ public partial class FlexCardFirmwareUpdateViewModel : ViewModelFileLoadingSuppo
 
                 // Refreshing can move SelectedSlot, which is why the slot was captured before the
                 // write.
-                await GetAdditonalDeviceInfoFromDevice();
+                await GetAdditionalDeviceInfoFromDevice();
                 if (writeToDeviceResult)
                 {
                     var confirmationMessageAfterFlash =
@@ -185,7 +181,7 @@ public partial class FlexCardFirmwareUpdateViewModel : ViewModelFileLoadingSuppo
                         "but the changes will only take effect after a complete computer shutdown. (A restart is not sufficient.)\n\n" +
                         "If you want to use this image, you need to activate the corresponding slot.";
 
-                    var confirmationMessage_new =
+                    var confirmationMessageAfterReinsert =
                         $"Firmware update of slot {slotToUpdate} successfully completed.\n" +
                         "\n" +
                         "Writing/activating further target slots on the FlexCard \n" +
@@ -193,9 +189,9 @@ public partial class FlexCardFirmwareUpdateViewModel : ViewModelFileLoadingSuppo
                         "only take effect after reinserting the FlexCard\n" +
                         "\n" +
                         "If you want to use this image, you need to activate the corresponding slot.";
-                    var confirmationMessageAfterFlash_result = deviceInfo.DeviceType == 9 ? confirmationMessageAfterFlash : confirmationMessage_new;
-                    await dialgoService.ShowMessageBox("FlexCard Firmware update",
-                        confirmationMessageAfterFlash_result,
+                    var confirmationMessage = deviceInfo.DeviceType == 9 ? confirmationMessageAfterFlash : confirmationMessageAfterReinsert;
+                    await dialogService.ShowMessageBox("FlexCard Firmware update",
+                        confirmationMessage,
                         MessageBoxButtons.Ok, MessageBoxIcon.Information);
                 }
                 return writeToDeviceResult;
@@ -205,7 +201,7 @@ public partial class FlexCardFirmwareUpdateViewModel : ViewModelFileLoadingSuppo
                 // Releases input on cancel, success or exception alike.
                 blockInput(false);
             }
-        }, validFwSelectedScheme);
+        }, isFirmwareSelected);
 
         WriteFirmwareToHardware.ThrownExceptions.Subscribe(error =>
         {
@@ -222,16 +218,15 @@ public partial class FlexCardFirmwareUpdateViewModel : ViewModelFileLoadingSuppo
 
     public override string ExtensionName => "Firmware Files";
 
-    private async Task<IFlexCardAdditionalDeviceInfo> GetAdditonalDeviceInfoFromDevice()
+    private async Task<IFlexCardAdditionalDeviceInfo> GetAdditionalDeviceInfoFromDevice()
     {
         // Clearing first makes the later assignment always raise a change, even when the device
         // returns the same object, so every subscriber re-reads the slots.
         CurrentAdditionalDeviceInfo = null;
-        var fwUpdateAndActiveSlot = await deviceManager.GetAdditionalInfo(deviceInfo);
+        var additionalDeviceInfo = await deviceManager.GetAdditionalInfo(deviceInfo);
         // A result that is not IFlexCardAdditionalDeviceInfo becomes null, which the slot
         // pipelines filter out, and the slot bounds and selection stay as they were.
-        var updatedCurrentDeviceInfo = fwUpdateAndActiveSlot as IFlexCardAdditionalDeviceInfo;
-        CurrentAdditionalDeviceInfo = updatedCurrentDeviceInfo;
+        CurrentAdditionalDeviceInfo = additionalDeviceInfo as IFlexCardAdditionalDeviceInfo;
 
         return CurrentAdditionalDeviceInfo;
     }
@@ -242,10 +237,9 @@ public partial class FlexCardFirmwareUpdateViewModel : ViewModelFileLoadingSuppo
         if (fileName == null)
             return;
 
-        var file = fileName;
         try
         {
-            using var fileStream = File.OpenRead(file);
+            using var fileStream = File.OpenRead(fileName);
             // Only images whose DeviceId equals the connected device's type are offered.
             var images = new FwfParser(fileStream).Images.Where(x => x.DeviceId == deviceInfo.DeviceType);
 

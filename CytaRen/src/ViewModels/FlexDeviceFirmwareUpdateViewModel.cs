@@ -19,7 +19,7 @@ namespace CytaRen.ViewModels
         [Reactive] public partial String Filename { get; set; }
         public ReactiveCommand<Unit, Boolean> WriteFirmwareToHardware { get; set; }
 
-        public FlexDeviceFirmwareUpdateViewModel(IDeviceInfo deviceInfo, IDeviceManager deviceManager, Action<Boolean> blockInput, IDialogService dialgoService, INotificationManager notificationManager)
+        public FlexDeviceFirmwareUpdateViewModel(IDeviceInfo deviceInfo, IDeviceManager deviceManager, Action<Boolean> blockInput, IDialogService dialogService, INotificationManager notificationManager)
         {
             this.notificationManager = notificationManager;
             // The command is enabled only while both Location and Filename are non-empty, so a
@@ -44,7 +44,7 @@ namespace CytaRen.ViewModels
                     if ((deviceInfo.DeviceType == FL3xType.Type14_Pro || deviceInfo.DeviceType == FL3xType.Type14x) && Location.StartsWith("fpga"))
                     {
                         String message = "FPGA Firmware update successfully completed.\n\nUpdating fpga firmware is possible without a computer shut down,\nbut the changes will only take effect after a complete computer power cycle. (A restart is not sufficient.)\n\n";
-                        await dialgoService.ShowMessageBox("FPGA Firmware update", message, MessageBoxButtons.Ok, MessageBoxIcon.Info);
+                        await dialogService.ShowMessageBox("FPGA Firmware update", message, MessageBoxButtons.Ok, MessageBoxIcon.Info);
                     }
                     notificationManager.Show(new Notification("Firmware update", "Image was successfully flashed.", NotificationType.Success));
                     // Clearing both values disables the command until another file is loaded.
@@ -76,18 +76,17 @@ namespace CytaRen.ViewModels
         {
             if (fileName != null)
             {
-                String localName = fileName;
                 try
                 {
                     // Opening the file first checks that it is readable; if that fails, Location
                     // and Filename keep their previous values.
-                    using (var stream = File.OpenRead(localName))
+                    using (var stream = File.OpenRead(fileName))
                     {
-                        String targetPath = ImageFilenameHelper.GetTargetPath(localName);
+                        String targetPath = ImageFilenameHelper.GetTargetPath(fileName);
                         if (!String.IsNullOrEmpty(targetPath))
                         {
                             Location = targetPath;
-                            Filename = localName;
+                            Filename = fileName;
                             notificationManager.Show(new Notification("File successfully loaded", "Loaded file " + fileName, NotificationType.Success));
                         }
                         else
@@ -95,7 +94,7 @@ namespace CytaRen.ViewModels
                             // An empty location keeps the command disabled while the chosen file
                             // is still shown.
                             Location = String.Empty;
-                            Filename = localName;
+                            Filename = fileName;
                             notificationManager.Show(new Notification("File loading failed", "Loaded file " + fileName + " does not contain any image for the current device type.", NotificationType.Warning));
                         }
                     }
