@@ -39,7 +39,7 @@ namespace CytaRen.ViewModels
 
 
       // Watching ScanIps.Count re-checks duplicates after every add or delete.
-      var canAdd = this.WhenAnyValue(x => x.InputIpAddress, x => x.ScanIps.Count, (address, ips) =>
+      var canAdd = this.WhenAnyValue(x => x.InputIpAddress, x => x.ScanIps.Count, (address, ipCount) =>
       {
         if (string.IsNullOrEmpty(address) || !IsValidIpV4(address))
           return false;

@@ -66,7 +66,7 @@ public partial class DeviceUpdateViewModel : ViewModelFileLoadingSupport, IClosi
           new ProcessStartInfo(
             $"http://{DeviceInfo!.IPAddress}/diagnosis") { UseShellExecute = true });
       });
-    var isNotNull = this.WhenAnyValue(x => x.NewLicenseModel)
+    var isLicenseLoaded = this.WhenAnyValue(x => x.NewLicenseModel)
       .Select(vm => vm != null);
     // Enabled only after a license file has been loaded into NewLicenseModel.
     WriteLicenseToHardware =
@@ -88,7 +88,7 @@ public partial class DeviceUpdateViewModel : ViewModelFileLoadingSupport, IClosi
 
             // The license is read back after the restart, so CurrentLicense shows what the unit
             // now holds.
-            CurrentLicense = await GetlicenseFromDevice();
+            CurrentLicense = await GetLicenseFromDevice();
           }
           finally
           {
@@ -97,7 +97,7 @@ public partial class DeviceUpdateViewModel : ViewModelFileLoadingSupport, IClosi
 
           return writeResult;
         },
-        isNotNull);
+        isLicenseLoaded);
 
     // Flex card units get their own firmware flow, and all other types use the generic one. Both
     // get a setter so they can block input on this screen.
@@ -128,7 +128,7 @@ public partial class DeviceUpdateViewModel : ViewModelFileLoadingSupport, IClosi
       {
         // The license is read again on each activation. Disposing on deactivation drops a result
         // that arrives later.
-        _ = GetlicenseFromDevice()
+        _ = GetLicenseFromDevice()
           .ToObservable()
           .Subscribe(result => CurrentLicense = result)
           .DisposeWith(disposables);
@@ -242,7 +242,7 @@ public partial class DeviceUpdateViewModel : ViewModelFileLoadingSupport, IClosi
     }
   }
 
-  private async Task<ILicenseModel> GetlicenseFromDevice()
+  private async Task<ILicenseModel> GetLicenseFromDevice()
   {
     return await deviceManager.GetLicense(DeviceInfo);
   }

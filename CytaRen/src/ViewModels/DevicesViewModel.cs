@@ -22,16 +22,14 @@ namespace CytaRen.ViewModels;
 public class DevicesViewModel : ViewModelBase, IClosing
 {
     private readonly IDeviceManager? deviceManager;
-    private readonly List<DeviceViewModel> devices;
     /// <summary>
     /// Only ever grows. It keeps one entry per broadcast address, and the first entry added for an
     /// address wins.
     /// </summary>
     private readonly List<BroadcastConfiguration> broadcastConfiguration = new();
-    private readonly bool hasMultipleNetworkCards;
     private IClosing? content;
     private DeviceViewModel? selectedDevice;
-    private ObservableAsPropertyHelper<List<DeviceViewModel>>? ipHelper;
+    private ObservableAsPropertyHelper<List<DeviceViewModel>>? devicesHelper;
     private ObservableAsPropertyHelper<bool>? isScanningHelper;
 
     public DevicesViewModel(IDeviceManager? deviceManager, IScheduler scheduler)
@@ -41,7 +39,7 @@ public class DevicesViewModel : ViewModelBase, IClosing
         UpdateDeviceManagerBroadcastAddresses();
         
         ScanForHardware = ReactiveCommand.CreateFromTask(ScanForDevices);
-        ipHelper = ScanForHardware
+        devicesHelper = ScanForHardware
             .ToProperty(this,
                 nameof(Devices),
                 scheduler: scheduler);
@@ -57,18 +55,18 @@ public class DevicesViewModel : ViewModelBase, IClosing
         {
             if (model != null)
             {
-                var remoteDeviceViewModel = new DeviceUpdateViewModel(model.DeviceInfo, this.deviceManager,
+                var deviceUpdateViewModel = new DeviceUpdateViewModel(model.DeviceInfo, this.deviceManager,
                     Locator.Current.GetService<IReaderWriter>(),
                     Locator.Current.GetService<IDialogServiceFactory>()!.Create("MainDialogHost"));
                 // Clearing SelectedDevice re-triggers SelectDevice with null, which does nothing.
-                remoteDeviceViewModel.Close
+                deviceUpdateViewModel.Close
                     .Subscribe(x =>
                     {
                         Content = null;
                         SelectedDevice = null;
                     });
 
-                Content = remoteDeviceViewModel;
+                Content = deviceUpdateViewModel;
             }
 
             return Unit.Default;
@@ -87,7 +85,7 @@ public class DevicesViewModel : ViewModelBase, IClosing
                     UpdateDeviceManagerBroadcastAddresses(scanIps);
                     Content = null;
                     // Rescans with the merged addresses once the dialog closes.
-                    var result = ScanForHardware.Execute().Subscribe();
+                    ScanForHardware.Execute().Subscribe();
                 });
             Content = configureScanViewModel;
 
@@ -111,7 +109,7 @@ public class DevicesViewModel : ViewModelBase, IClosing
 
     public ReactiveCommand<Unit, Unit> ConfigureScan { get; }
 
-    public List<DeviceViewModel>? Devices => ipHelper?.Value;
+    public List<DeviceViewModel>? Devices => devicesHelper?.Value;
 
     public DeviceViewModel? SelectedDevice
     {
@@ -131,8 +129,8 @@ public class DevicesViewModel : ViewModelBase, IClosing
             UpdateDeviceManagerBroadcastAddresses();
 
             var result = await deviceManager.GetDeviceAsync();
-            foreach (var deviceInfo in result.Select(x => new DeviceViewModel(x))) 
-                list.Add(deviceInfo);
+            foreach (var deviceViewModel in result.Select(x => new DeviceViewModel(x))) 
+                list.Add(deviceViewModel);
         }
         
         return list;

@@ -14,19 +14,19 @@ internal class FirmwareSlotTemplateSelector : IDataTemplate
 
 	public Control? Build(object? param)
 	{
-		if (param is not FlexCardFirmwareSlot nav)
+		if (param is not FlexCardFirmwareSlot slot)
 		{
 			throw new ArgumentNullException(nameof(param));
 		}
 		else
 		{
 			// Active is checked before IsEmpty, so a slot that is both gets the Active template.
-			if (nav.Active)
+			if (slot.Active)
 			{
 				// Keys Active, Empty and NotActive must all be present.
 				return AvailableTemplates["Active"].Build(param!);
 			}
-			else if (nav.IsEmpty)
+			else if (slot.IsEmpty)
 			{
 				return AvailableTemplates["Empty"].Build(param!);
 			}
