@@ -34,18 +34,18 @@ public partial class App : Application
 				};
 
 				Application.Current.LocateMaterialTheme<MaterialTheme>();
-				// If the key is missing, bg stays null and both brushes are null.
-				Application.Current.Resources.TryGetResource("MaterialDesignCardBackground", null, out object bg);
+				// If the key is missing, cardBackground stays null and both brushes are null.
+				Application.Current.Resources.TryGetResource("MaterialDesignCardBackground", null, out object cardBackground);
 				// The manager is attached to MainWindow, so it can only be made after the window.
 				// It is registered only afterwards, so the view model constructor cannot resolve
 				// it.
-				var nm = new WindowNotificationManager(desktop.MainWindow)
+				var notificationManager = new WindowNotificationManager(desktop.MainWindow)
 				{
 					Position = NotificationPosition.TopRight,
-					Background = (Avalonia.Media.IBrush)bg,
-					BorderBrush = (Avalonia.Media.IBrush)bg
+					Background = (Avalonia.Media.IBrush)cardBackground,
+					BorderBrush = (Avalonia.Media.IBrush)cardBackground
 				};
-				SplatRegistrations.RegisterConstant<INotificationManager>(nm);
+				SplatRegistrations.RegisterConstant<INotificationManager>(notificationManager);
 			};
 		}
 

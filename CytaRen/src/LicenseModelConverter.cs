@@ -20,7 +20,7 @@ namespace CytaRen
         /// enumeration order decides the order of the labels in the output.
         /// </summary>
         private static readonly Dictionary<string, Expression<Func<ILicenseFirmwareOptions, bool>>> licenseFirmwareOptionsExpressions;
-        private static readonly Dictionary<string, Expression<Func<ILicenseRuntimeOptions, DateTime?>>> licenseFirmwareOptionsDateExpressions;
+        private static readonly Dictionary<string, Expression<Func<ILicenseRuntimeOptions, DateTime?>>> licenseRuntimeOptionsExpressions;
         private static readonly Dictionary<string, Expression<Func<ILicenseOperatingSystemOptions, bool>>> licenseOperatingSystemOptionsExpressions;
         private static readonly Dictionary<string, Expression<Func<ILicenseBusOptions, bool>>> licenseBusOptionsExpressions;
         private static readonly Dictionary<string, Expression<Func<ILicenseCommunicationControllerOptions, uint>>> licenseCommunicationControllerOptionsExpressions;
@@ -32,7 +32,7 @@ namespace CytaRen
         static LicenseModelConverter()
         {
             licenseFirmwareOptionsExpressions = new Dictionary<string, Expression<Func<ILicenseFirmwareOptions, bool>>>();
-            licenseFirmwareOptionsDateExpressions = new Dictionary<string, Expression<Func<ILicenseRuntimeOptions, DateTime?>>>();
+            licenseRuntimeOptionsExpressions = new Dictionary<string, Expression<Func<ILicenseRuntimeOptions, DateTime?>>>();
             licenseOperatingSystemOptionsExpressions = new Dictionary<string, Expression<Func<ILicenseOperatingSystemOptions, bool>>>();
             licenseBusOptionsExpressions = new Dictionary<string, Expression<Func<ILicenseBusOptions, bool>>>();
             licenseCommunicationControllerOptionsExpressions = new Dictionary<string, Expression<Func<ILicenseCommunicationControllerOptions, uint>>>();
@@ -47,8 +47,8 @@ namespace CytaRen
             licenseFirmwareOptionsExpressions["Xcp"] = f => f.Xcp;
             licenseFirmwareOptionsExpressions["MCPU"] = f => f.MCPU;
 
-            licenseFirmwareOptionsDateExpressions["Standard"] = f => f.ExpiryDateRuntimeStandard;
-            licenseFirmwareOptionsDateExpressions["Extended"] = f => f.ExpiryDateRuntimeExtended;
+            licenseRuntimeOptionsExpressions["Standard"] = f => f.ExpiryDateRuntimeStandard;
+            licenseRuntimeOptionsExpressions["Extended"] = f => f.ExpiryDateRuntimeExtended;
 
             licenseOperatingSystemOptionsExpressions["Windows"] = f => f.Windows;
             licenseOperatingSystemOptionsExpressions["Xenomai"] = f => f.Xenomai;
@@ -74,27 +74,27 @@ namespace CytaRen
         {
             if (licenseModelOptions != null)
             {
-                StringBuilder firmwareOptionStringBuilder = new StringBuilder();
-                bool containedEnabledFirmwareOptions = false;
+                StringBuilder optionStringBuilder = new StringBuilder();
+                bool containedEnabledOptions = false;
                 foreach (var option in dictionary)
                 {
                     var value = licenseModelOptions.GetPropertyValue(option.Value);
                     if (shouldSet(value))
                     {
-                        containedEnabledFirmwareOptions = true;
+                        containedEnabledOptions = true;
 
                         // The separator goes in front of every entry after the first, so "Logging"
                         // and "Xcp" join as "Logging, Xcp" with no trailing comma.
-                        if (firmwareOptionStringBuilder.Length > 0)
+                        if (optionStringBuilder.Length > 0)
                         {
-                            firmwareOptionStringBuilder.Append(", ");
+                            optionStringBuilder.Append(", ");
                         }
 
-                        firmwareOptionStringBuilder.Append(convert(value, option.Key));
+                        optionStringBuilder.Append(convert(value, option.Key));
                     }
                 }
 
-                return (firmwareOptionStringBuilder.ToString(), containedEnabledFirmwareOptions);
+                return (optionStringBuilder.ToString(), containedEnabledOptions);
             }
 
             return (string.Empty, false);
@@ -131,7 +131,7 @@ namespace CytaRen
                         // Only dates that are present are listed. The LifeTime marker prints as
                         // "Standard: Lifetime" and any other date prints in the culture's short
                         // date pattern.
-                        result = Humanize(licenseModel.RuntimeOptions, licenseFirmwareOptionsDateExpressions,
+                        result = Humanize(licenseModel.RuntimeOptions, licenseRuntimeOptionsExpressions,
                             b => b.HasValue, (b, s) => b.Value == DateTimeHelper.LifeTime ? $"{s}: Lifetime" : $"{s}: {b.Value:d}");
                         result.Item2 &= licenseModel.RuntimeOptionsEnabled;
                         break;

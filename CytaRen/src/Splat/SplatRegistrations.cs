@@ -80,19 +80,19 @@ namespace Splat
 		static void SetupIOCInternal(Splat.IDependencyResolver resolver)
 		{
 			// Setup Locator
-			Locator.CurrentMutable.Register(() => new DeviceManager((ILicenseKeyEncoder)((IReadonlyDependencyResolver)resolver).GetService(typeof(GarveRen.Core.ILicenseKeyEncoder), (string)null), (ILicenseModelFactory)((IReadonlyDependencyResolver)resolver).GetService(typeof(GarveRen.Core.ILicenseModelFactory), (string)null)), typeof(IDeviceManager), (string)null);
+			Locator.CurrentMutable.Register(() => new DeviceManager((ILicenseKeyEncoder)resolver.GetService(typeof(GarveRen.Core.ILicenseKeyEncoder), null), (ILicenseModelFactory)resolver.GetService(typeof(GarveRen.Core.ILicenseModelFactory), null)), typeof(IDeviceManager), null);
 
 			// One Lazy per setup call, so the Lazy registration and the plain one share a single
 			// ReaderWriter, built on first Value.
-			var IReaderWriterRegistration = new Lazy<IReaderWriter>(() => new ReaderWriter((ILicenseModelFactory)((IReadonlyDependencyResolver)resolver).GetService(typeof(GarveRen.Core.ILicenseModelFactory), (string)null)));
-			Locator.CurrentMutable.Register(() => IReaderWriterRegistration, typeof(System.Lazy<GarveRen.Core.LicenseFile.IReaderWriter>), (string)null);
-			Locator.CurrentMutable.Register(() => IReaderWriterRegistration.Value, typeof(GarveRen.Core.LicenseFile.IReaderWriter), (string)null);
+			var readerWriter = new Lazy<IReaderWriter>(() => new ReaderWriter((ILicenseModelFactory)resolver.GetService(typeof(GarveRen.Core.ILicenseModelFactory), null)));
+			Locator.CurrentMutable.Register(() => readerWriter, typeof(System.Lazy<GarveRen.Core.LicenseFile.IReaderWriter>), null);
+			Locator.CurrentMutable.Register(() => readerWriter.Value, typeof(GarveRen.Core.LicenseFile.IReaderWriter), null);
 
 			// IHardwareInfoMapping is not registered here; it must be resolvable when the factory
 			// is first built.
-			var ILicenseModelFactoryRegistration = new Lazy<ILicenseModelFactory>(() => new LicenseModelFactory<LicenseModelViewModel>((IHardwareInfoMapping)((IReadonlyDependencyResolver)resolver).GetService(typeof(SYRAVEXDevice.Infos.IHardwareInfoMapping), (string)null)));
-			Locator.CurrentMutable.Register(() => ILicenseModelFactoryRegistration, typeof(System.Lazy<GarveRen.Core.ILicenseModelFactory>), (string)null);
-			Locator.CurrentMutable.Register(() => ILicenseModelFactoryRegistration.Value, typeof(GarveRen.Core.ILicenseModelFactory), (string)null);
+			var licenseModelFactory = new Lazy<ILicenseModelFactory>(() => new LicenseModelFactory<LicenseModelViewModel>((IHardwareInfoMapping)resolver.GetService(typeof(SYRAVEXDevice.Infos.IHardwareInfoMapping), null)));
+			Locator.CurrentMutable.Register(() => licenseModelFactory, typeof(System.Lazy<GarveRen.Core.ILicenseModelFactory>), null);
+			Locator.CurrentMutable.Register(() => licenseModelFactory.Value, typeof(GarveRen.Core.ILicenseModelFactory), null);
 
 			// IKeyEncryption must likewise be registered before the encoder is first built.
 			var ILicenseKeyEncoderRegistration = new Lazy<ILicenseKeyEncoder>(() => new LicenseKeyEncoder((IKeyEncryption)((IReadonlyDependencyResolver)resolver).GetService(typeof(GarveRen.Core.IKeyEncryption), (string)null)));
