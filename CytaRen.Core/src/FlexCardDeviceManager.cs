@@ -74,21 +74,21 @@
                  // throw.
                  using (var device = new Device(fcDeviceInfo.FlexCardId)) {
                     int numberOfSlots = 0;
-                    // Four is the default transceiver assignment count. Type 0x0E sets it to 0,
+                    // Four is the default transceiver assignment count. FlexCardUSB sets it to 0,
                     // which skips the transceiver query result entirely.
                     int numberOfTinyAssignments = 4;
 
-                    // Slot counts per type: 0x09 has 8 slots and 0x0E has 2. Other types query
+                    // Slot counts per type: FlexCardPMCII has 8 slots and FlexCardUSB has 2. Other types query
                     // only slot 0.
-                    if (fcDeviceInfo.DeviceType == 0x09) {
+                    if (fcDeviceInfo.DeviceType == (int)FlexCardDeviceId.FlexCardPMCII) {
                         numberOfSlots = 8;
-                    } else if (fcDeviceInfo.DeviceType == 0x0E) {
+                    } else if (fcDeviceInfo.DeviceType == (int)FlexCardDeviceId.FlexCardUSB) {
                         numberOfSlots = 2;
                         numberOfTinyAssignments = 0;
                     }
 
                     // Range covers the count plus one, so slot 0 is always read as well. For
-                    // example, type 0x09 queries slots 0 to 8.
+                    // example, FlexCardPMCII queries slots 0 to 8.
                     var slots = Enumerable.Range(0, numberOfSlots + 1).Select(x => {
                         uint slot = Convert.ToUInt32(x);
                         FWInfo fwInfo = null;
@@ -177,11 +177,11 @@
                      return false;
                  }
                  // Upper bounds follow the per-type slot counts used in GetAdditionalInfo.
-                 if (deviceInfo.DeviceType == 0x09 && index > 8) {
+                 if (deviceInfo.DeviceType == (int)FlexCardDeviceId.FlexCardPMCII && index > 8) {
                      Logger.Error("Invalid location number. Only values from 0 to 8 are valid. {index}", index);
                      return false;
                  }
-                 if (deviceInfo.DeviceType == 0x0E && index > 2) {
+                 if (deviceInfo.DeviceType == (int)FlexCardDeviceId.FlexCardUSB && index > 2) {
                      Logger.Error("Invalid location number. Only values from 0 to 2 are valid. {index}", index);
                      return false;
                  }

@@ -12,6 +12,7 @@ using Avalonia.Controls.Notifications;
 using Notification = Avalonia.Controls.Notifications.Notification;
 using SYRAVEX.Avalonia;
 using CytaRen.Core;
+using FlexCardDeviceId = Sytavio.Hardware.FlexCard.FlexCardDeviceId;
 using ReactiveUI;
 using ReactiveUI.SourceGenerators;
 
@@ -113,8 +114,8 @@ public partial class FlexCardFirmwareUpdateViewModel : ViewModelFileLoadingSuppo
                 var messageAfterReinsert =
                     $"A FlexCard FW-Image was activated.\n\n" +
                     $"Changes will take effect after reinserting the FlexCard.";
-                // Device type 9 needs a full shutdown; every other type needs the card reinserted.
-                var activationMessage = deviceInfo.DeviceType == 9 ? messageDuringReset : messageAfterReinsert;
+                // FlexCardPMCII needs a full shutdown; every other type needs the card reinserted.
+                var activationMessage = deviceInfo.DeviceType == (int)FlexCardDeviceId.FlexCardPMCII ? messageDuringReset : messageAfterReinsert;
                 await dialogService.ShowMessageBox("FlexCard Firmware", activationMessage,
                     MessageBoxButtons.Ok, MessageBoxIcon.Information);
             }
@@ -189,7 +190,7 @@ public partial class FlexCardFirmwareUpdateViewModel : ViewModelFileLoadingSuppo
                         "only take effect after reinserting the FlexCard\n" +
                         "\n" +
                         "If you want to use this image, you need to activate the corresponding slot.";
-                    var confirmationMessage = deviceInfo.DeviceType == 9 ? confirmationMessageAfterFlash : confirmationMessageAfterReinsert;
+                    var confirmationMessage = deviceInfo.DeviceType == (int)FlexCardDeviceId.FlexCardPMCII ? confirmationMessageAfterFlash : confirmationMessageAfterReinsert;
                     await dialogService.ShowMessageBox("FlexCard Firmware update",
                         confirmationMessage,
                         MessageBoxButtons.Ok, MessageBoxIcon.Information);
